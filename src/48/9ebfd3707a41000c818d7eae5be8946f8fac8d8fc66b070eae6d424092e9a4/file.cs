@@ -1,0 +1,18 @@
+using System;
+using System.Collections.Generic;
+
+public sealed class EntryCollection : List<ServiceInfo>
+{
+    public EntryCollection()
+        : base()
+    {
+    }
+
+    public ServiceInfo FindByName(string strName)
+    {
+
+     ServiceInfo ct =   Find(delegate(ServiceInfo info) { return info.Description.Equals(strName, StringComparison.InvariantCultureIgnoreCase); });
+
+    return ct;
+    }
+}
