@@ -106,7 +106,7 @@ internal static class AppStartup
 
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
-            main = parameters.Length == 0;
+            main = parameters.Length > 0 && !parameters[0].StartsWith("alwaysontop");
             IsFullVersion = AD_Utils.IsFullVersion(StringResources.Lookup(1478157080));
             LicenseInfo = new LicenseHelper(StringResources.Lookup(1478157080), StringResources.Lookup(1478156422), sParameters, main, IsFullVersion);
             

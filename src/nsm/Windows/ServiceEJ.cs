@@ -3,7 +3,7 @@ using System.Linq;
 using System.Text;
 using System.IO;
 
-using EllaVanLib;
+using NetWrixLib;
 using ServicesMonitor;
 
 internal sealed class MonitorRunner
@@ -127,7 +127,7 @@ internal sealed class MonitorRunner
             var rw = new StreamWriter(strPath);
             for (int i = 0; i < auditor.GetErrors().Count; i++)
             {
-                rw.WriteLine(auditor.GetErrors()[i].lq);
+                rw.WriteLine(auditor.GetErrors()[i].Value);
                 rw.Flush();
             }
             rw.Close();

@@ -1,0 +1,44 @@
+using System;
+using System.IO;
+using System.Reflection;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Gives each test its own computer tables (WINSERVICES_DIR), data folder and task folder.
+public sealed class TestFolders : IDisposable
+{
+	public readonly string Root;
+	public readonly string Tables;
+	public readonly string Data;
+
+	public TestFolders()
+	{
+		Root = Path.Combine(Path.GetTempPath(), "nsm-test-" + Guid.NewGuid().ToString("N"));
+		Tables = Directory.CreateDirectory(Path.Combine(Root, "tables")).FullName;
+		Data = Directory.CreateDirectory(Path.Combine(Root, "data")).FullName;
+		Environment.SetEnvironmentVariable("WINSERVICES_DIR", Tables);
+		Environment.SetEnvironmentVariable("NSM_TASKS_DIR", Path.Combine(Root, "tasks"));
+		typeof(AppStartup).GetField("strProgramDataPath", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, Data);
+		AppStartup.IsFullVersion = false;
+		AppStartup.LoadAllConfig();
+		AppStartup.UserNames = AppStartup.LoadUserNames();
+		AppStartup.UserGroups = AppStartup.LoadUserGroups();
+	}
+
+	// One line a service: Name|DisplayName|StartMode|State
+	public void Table(string computer, params string[] services)
+	{
+		File.WriteAllLines(Path.Combine(Tables, computer + ".txt"), services);
+	}
+
+	public static T Field<T>(object owner, string name)
+	{
+		return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+	}
+
+	public void Dispose()
+	{
+		try { Directory.Delete(Root, true); } catch (IOException) { }
+	}
+}
