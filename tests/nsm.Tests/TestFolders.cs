@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Reflection;
+using ServicesMonitor;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -21,6 +22,9 @@ public sealed class TestFolders : IDisposable
 		Environment.SetEnvironmentVariable("NSM_TASKS_DIR", Path.Combine(Root, "tasks"));
 		typeof(AppStartup).GetField("strProgramDataPath", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, Data);
 		AppStartup.IsFullVersion = false;
+		AppStartup.TaskInfo = new CTaskInfo(true);
+		AppStartup.LicenseInfo = new NetWrixLib.LicenseHelper(StringResources.Lookup(1478157080), StringResources.Lookup(1478156422), new string[0], true, false);
+		CTaskInfo.strError = string.Empty;
 		AppStartup.LoadAllConfig();
 		AppStartup.UserNames = AppStartup.LoadUserNames();
 		AppStartup.UserGroups = AppStartup.LoadUserGroups();
@@ -30,6 +34,18 @@ public sealed class TestFolders : IDisposable
 	public void Table(string computer, params string[] services)
 	{
 		File.WriteAllLines(Path.Combine(Tables, computer + ".txt"), services);
+	}
+
+	// A profile that checks the given computers and mails admin@corp.example through the given port.
+	public static CTaskInfo Profile(int smtpPort, params string[] computers)
+	{
+		CTaskInfo task = new CTaskInfo(false);
+		task.ServerList = new System.Collections.Generic.List<string>(computers);
+		task.strSmtpServer = "127.0.0.1";
+		task.nSmtpPort = smtpPort;
+		task.strSmtpUser = "nsm@corp.example";
+		task.lstAdminAddrs = new System.Collections.ArrayList { "admin@corp.example" };
+		return task;
 	}
 
 	public static T Field<T>(object owner, string name)

@@ -1,0 +1,64 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+
+// Debian's python3-aiosmtpd on loopback, keeping every message it receives in a maildir.
+public sealed class LoopbackSmtp : IDisposable
+{
+	public readonly int Port;
+	readonly string maildir;
+	readonly Process server;
+
+	public LoopbackSmtp(string folder)
+	{
+		Port = FreePort();
+		maildir = Path.Combine(folder, "mail");
+		server = Process.Start(new ProcessStartInfo("/usr/bin/python3",
+			"-m aiosmtpd -n -l 127.0.0.1:" + Port + " -c aiosmtpd.handlers.Mailbox \"" + maildir + "\"") { UseShellExecute = false });
+		for (int i = 0; i < 100; i++)
+		{
+			try { using (new TcpClient("127.0.0.1", Port)) return; }
+			catch (SocketException) { Thread.Sleep(100); }
+		}
+		throw new InvalidOperationException("The SMTP server did not start.");
+	}
+
+	public static int FreePort()
+	{
+		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+		probe.Start();
+		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
+		return port;
+	}
+
+	// The received messages, raw.
+	public string[] Messages()
+	{
+		string folder = Path.Combine(maildir, "new");
+		if (!Directory.Exists(folder))
+			return new string[0];
+		string[] files = Directory.GetFiles(folder);
+		Array.Sort(files, (a, b) => File.GetLastWriteTimeUtc(a).CompareTo(File.GetLastWriteTimeUtc(b)));
+		return Array.ConvertAll(files, File.ReadAllText);
+	}
+
+	// The HTML body of a received message.
+	public static string Body(string message)
+	{
+		message = message.Replace("\r\n", "\n");
+		int start = message.IndexOf("content-type: text/html", StringComparison.OrdinalIgnoreCase);
+		int blank = message.IndexOf("\n\n", start) + 2;
+		int end = message.IndexOf("\n\n", blank);
+		string text = message.Substring(blank, (end < 0 ? message.Length : end) - blank);
+		return System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(text.Replace("\n", string.Empty))).TrimStart('\uFEFF');
+	}
+
+	public void Dispose()
+	{
+		try { server.Kill(); server.WaitForExit(5000); } catch (InvalidOperationException) { }
+	}
+}
