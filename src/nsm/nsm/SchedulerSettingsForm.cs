@@ -382,7 +382,7 @@ public sealed class SchedulerSettingsForm : Form {
 		this.importButton.TabIndex = 4;
 		this.importButton.Text = "Import...";
 		this.importButton.UseVisualStyleBackColor = true;
-		this.importButton.Click += new System.EventHandler(this.RemoveSelectedDomain);
+		this.importButton.Click += new System.EventHandler((s, e) => ImportDomains());
 		// 
 		// addButton
 		// 
@@ -1125,7 +1125,7 @@ public sealed class SchedulerSettingsForm : Form {
 
 	void exportButton_Click(object sender, EventArgs e)
 	{
-		ImportDomains();
+		ExportDomains();
 	}
 
 	string FixFileName(string s,char c)
@@ -1153,6 +1153,14 @@ public sealed class SchedulerSettingsForm : Form {
 			f.Title = Resources2.GetResourceText105();
 			f.FileName = FixFileName(domainFolder+"\\"+ domainFileName,'\\');
 			if (f.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+				WriteDomainList(f);
+			break;
+		}
+	}
+
+	// Writes the computer list to the file that the dialog names.
+	void WriteDomainList(FileDialog f)
+	{
 			{
 				if(!Directory.Exists (Path.GetDirectoryName (f.FileName)))
 					Directory.CreateDirectory (Path.GetDirectoryName (f.FileName));
@@ -1165,8 +1173,6 @@ public sealed class SchedulerSettingsForm : Form {
 				s.Flush();
 				s.Close();
 			}
-			break;
-		}
 	}
 	void ImportDomains()
 	{
@@ -1181,6 +1187,22 @@ public sealed class SchedulerSettingsForm : Form {
 				f.CheckPathExists = true;
 				f.Title = Resources2.GetResourceText106();
 				if (f.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+					ReadDomainList(f);
+				
+				break ;
+			}
+		}
+		catch (Exception e) 
+		{
+			Trace.TraceInformation ("Can't Read from File due to : " + e.Message + e.StackTrace);
+		}
+	}
+
+	// Reads the computer list back from the file that the dialog names.
+	void ReadDomainList(FileDialog f)
+	{
+		try 
+		{
 				{
 					domainFileName = Path.GetFileName(f.FileName);
 					domainFolder = Path.GetDirectoryName (f.FileName);
@@ -1197,14 +1219,11 @@ public sealed class SchedulerSettingsForm : Form {
 						}
 						string c =str.Trim().ToLower();
 						if (!string.IsNullOrEmpty(c) && ! domainListView.Items.ContainsKey(c))
-							domainListView.Items.Add (c);
+							domainListView.Items.Add (c, c, -1);
 			   	
 					}
 					s.Close ();
 				}
-				
-				break ;
-			}
 		}
 		catch (Exception e) 
 		{
