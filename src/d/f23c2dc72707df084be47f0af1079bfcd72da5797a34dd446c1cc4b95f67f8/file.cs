@@ -50,7 +50,7 @@ public sealed class ServiceSelectionForm : System.Windows.Forms.Form
 					strServiceValue = "LocalMachineState";
 					strServiceName = StringResources.Lookup(1478157469);
 				}
-				string strFullValue = strServiceName + "-->" + cbTaskValue.Text;
+				string strFullValue = strServiceName + StringResources.Lookup(1478160017) + cbTaskValue.Text;
 				bool bServiceExist = false;
 				foreach(ListViewItem item in this.lbService.Items)
 				{
@@ -130,7 +130,7 @@ public sealed class ServiceSelectionForm : System.Windows.Forms.Form
 				this.cbTaskValue.Items.Clear();
 				for (int i = 0; i < services.Length; ++i)
 				{
-					cbTaskValue.Items.Add(services[i].DisplayName);
+					cbTaskValue.Items.Add(services[i].ServiceName);
 				}
 				if (cbTaskValue.Items.Count > 0)
 					cbTaskValue.SelectedIndex = 0;
@@ -265,7 +265,7 @@ public sealed class ServiceSelectionForm : System.Windows.Forms.Form
 			cbTaskValue.Items.Clear();
 			for(int i = 0; i < services.Length; ++i)
 			{
-				cbTaskValue.Items.Add(services[i].DisplayName);
+				cbTaskValue.Items.Add(services[i].ServiceName);
 			}
 
 			if (cbTaskValue.Items.Count > 0)
