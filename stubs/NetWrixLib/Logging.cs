@@ -26,7 +26,7 @@ namespace NetWrixLib
 			return instance;
 		}
 
-		public static string GetLogPath()
+		static string GetLogPath()
 		{
 			return Path.Combine(Path.GetTempPath(), SafeFileName(sourceId) + "-events.log");
 		}

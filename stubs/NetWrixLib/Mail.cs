@@ -20,7 +20,7 @@ namespace NetWrixLib
 		}
 
 		// Returns null when sent, else the error text.
-		public static string SendTestMessage(string recipients, string server, string port, string user)
+		static string SendTestMessage(string recipients, string server, string port, string user)
 		{
 			int portNumber;
 			if (!int.TryParse(port, out portNumber) || portNumber < 1 || portNumber > 65535)

@@ -38,7 +38,7 @@ namespace NetWrixLib
 			jobName = name;
 		}
 
-		public static string GetTaskFilePath()
+		static string GetTaskFilePath()
 		{
 			string dir = Environment.GetEnvironmentVariable("NSM_TASKS_DIR");
 			if (string.IsNullOrEmpty(dir))

@@ -29,7 +29,6 @@ namespace System.ServiceProcess
 
 		public string ServiceName { get { return Row().Name; } }
 		public string DisplayName { get { return Row().DisplayName; } }
-		public string MachineName { get { return machineName; } }
 		public ServiceControllerStatus Status { get { return ToStatus(Row().State); } }
 		public void Refresh() { row = null; }
 

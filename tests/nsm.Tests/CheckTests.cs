@@ -25,7 +25,7 @@ public class CheckTests
 			Assert.Contains(">Spooler</td>", body);
 			Assert.DoesNotContain("W32Time", body);
 			Assert.DoesNotContain("Fax", body);
-			Assert.Contains("filename=NSM_unreachable_computers.txt", message);
+			Assert.StartsWith("Cannot connect to computer pc3.invalid.", LoopbackSmtp.Part(message, "filename=NSM_unreachable_computers.txt"));
 			Assert.True(File.Exists(Path.Combine(folders.Data, "StoppedServices.txt")));
 		}
 	}

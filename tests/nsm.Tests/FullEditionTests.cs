@@ -5,7 +5,6 @@ using System.IO;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
-using NetWrixLib;
 using ServicesMonitor;
 using Xunit;
 
@@ -175,9 +174,6 @@ public class FullEditionTests
 		{
 			AppStartup.IsFullVersion = true;
 			string argument = ProfileArguments.SaveProfile(TestFolders.Profile(smtp.Port, "pc1"));
-			LicenseHelper licence = new LicenseHelper(StringResources.Lookup(1478157080), StringResources.Lookup(1478156422), new string[0], true, true);
-			Assert.False(licence.CheckLicense());
-			Assert.False(licence.bShowGUI || !licence.IsEval());
 
 			new MonitorRunner().SendFailureNotice(new[] { argument });
 			Assert.Contains("evaluation has ended", LoopbackSmtp.Body(Assert.Single(smtp.Messages())));

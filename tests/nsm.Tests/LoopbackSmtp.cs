@@ -49,8 +49,14 @@ public sealed class LoopbackSmtp : IDisposable
 	// The HTML body of a received message.
 	public static string Body(string message)
 	{
+		return Part(message, "content-type: text/html");
+	}
+
+	// The decoded part of a received message whose headers hold the given text.
+	public static string Part(string message, string header)
+	{
 		message = message.Replace("\r\n", "\n");
-		int start = message.IndexOf("content-type: text/html", StringComparison.OrdinalIgnoreCase);
+		int start = message.IndexOf(header, StringComparison.OrdinalIgnoreCase);
 		int blank = message.IndexOf("\n\n", start) + 2;
 		int end = message.IndexOf("\n\n", blank);
 		string text = message.Substring(blank, (end < 0 ? message.Length : end) - blank);

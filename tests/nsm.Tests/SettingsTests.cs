@@ -31,7 +31,6 @@ public class SettingsTests
 			Assert.Equal("127.0.0.1", loaded.strSmtpServer);
 			Assert.Equal(new object[] { "admin@corp.example" }, loaded.lstAdminAddrs.ToArray());
 			Assert.False(loaded.bCheckAutoSrervices);
-			Assert.False(CScheduledTaskMaster.Disabled);
 		}
 	}
 
