@@ -1201,8 +1201,6 @@ public sealed class SchedulerSettingsForm : Form {
 	// Reads the computer list back from the file that the dialog names.
 	void ReadDomainList(FileDialog f)
 	{
-		try 
-		{
 				{
 					domainFileName = Path.GetFileName(f.FileName);
 					domainFolder = Path.GetDirectoryName (f.FileName);
@@ -1224,11 +1222,6 @@ public sealed class SchedulerSettingsForm : Form {
 					}
 					s.Close ();
 				}
-		}
-		catch (Exception e) 
-		{
-			Trace.TraceInformation ("Can't Read from File due to : " + e.Message + e.StackTrace);
-		}
 	}
 	
 	void RemoveSelectedDomain(object sender, EventArgs e)
