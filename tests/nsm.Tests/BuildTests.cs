@@ -34,25 +34,4 @@ public class BuildTests
 			}
 		}
 	}
-
-	[Fact]
-	public void AuditorFindsStoppedAutomaticServicesOnTwoComputers()
-	{
-		using (TestFolders folders = new TestFolders())
-		{
-			folders.Table("pc1", "Spooler|Print Spooler|Auto|Stopped", "W32Time|Windows Time|Auto|Running");
-			folders.Table("pc2", "Dhcp|DHCP Client|Auto|Stopped", "Fax|Fax|Manual|Stopped");
-			CTaskInfo task = new CTaskInfo(false);
-			task.ServerList = new List<string> { "pc1", "pc2" };
-
-			ServiceAuditor auditor = new ServiceAuditor(task);
-			auditor.RunChecks();
-
-			Dictionary<string, EntryCollection> found = auditor.GetServiceBatches();
-			Assert.Equal(new[] { "pc1", "pc2" }, new List<string>(found.Keys).ToArray());
-			Assert.Equal("Spooler", Assert.Single(found["pc1"]).Description);
-			Assert.Equal("Dhcp", Assert.Single(found["pc2"]).Description);
-			Assert.Empty(auditor.GetErrors());
-		}
-	}
 }

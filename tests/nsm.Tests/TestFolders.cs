@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using System.Windows.Forms;
 using ServicesMonitor;
 using Xunit;
 
@@ -51,6 +53,42 @@ public sealed class TestFolders : IDisposable
 	public static T Field<T>(object owner, string name)
 	{
 		return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+	}
+
+	// Runs click, answering each dialog that it opens: a message box is read and closed; another dialog gets
+	// the next typed text in its first text box (or editable combo box) and its AcceptButton clicked, or is
+	// closed when nothing is left to type or it stays open after its answer. Returns the texts of the message boxes.
+	public static List<string> Answering(Action click, params string[] typed)
+	{
+		List<string> shown = new List<string>();
+		Queue<string> texts = new Queue<string>(typed);
+		HashSet<Form> answered = new HashSet<Form>();
+		using (Timer timer = new Timer { Interval = 100 })
+		{
+			timer.Tick += delegate
+			{
+				Form dialog = Application.OpenForms[Application.OpenForms.Count - 1];
+				if (!dialog.Modal || dialog.DialogResult != DialogResult.None)
+					return;
+				FieldInfo message = dialog.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+				Control box = null;
+				foreach (Control control in dialog.Controls)
+					if (box == null && (control is TextBox || control is ComboBox && ((ComboBox)control).DropDownStyle == ComboBoxStyle.DropDown))
+						box = control;
+				if (message != null)
+					shown.Add((string)message.GetValue(dialog));
+				if (message == null && box != null && texts.Count > 0 && dialog.AcceptButton != null && answered.Add(dialog))
+				{
+					box.Text = texts.Dequeue();
+					dialog.BeginInvoke(new Action(dialog.AcceptButton.PerformClick));
+				}
+				else
+					dialog.Close();
+			};
+			timer.Start();
+			click();
+		}
+		return shown;
 	}
 
 	public void Dispose()

@@ -1153,14 +1153,6 @@ public sealed class SchedulerSettingsForm : Form {
 			f.Title = Resources2.GetResourceText105();
 			f.FileName = FixFileName(domainFolder+"\\"+ domainFileName,'\\');
 			if (f.ShowDialog() == System.Windows.Forms.DialogResult.OK)
-				WriteDomainList(f);
-			break;
-		}
-	}
-
-	// Writes the computer list to the file that the dialog names.
-	void WriteDomainList(FileDialog f)
-	{
 			{
 				if(!Directory.Exists (Path.GetDirectoryName (f.FileName)))
 					Directory.CreateDirectory (Path.GetDirectoryName (f.FileName));
@@ -1173,6 +1165,8 @@ public sealed class SchedulerSettingsForm : Form {
 				s.Flush();
 				s.Close();
 			}
+			break;
+		}
 	}
 	void ImportDomains()
 	{
@@ -1187,20 +1181,6 @@ public sealed class SchedulerSettingsForm : Form {
 				f.CheckPathExists = true;
 				f.Title = Resources2.GetResourceText106();
 				if (f.ShowDialog() == System.Windows.Forms.DialogResult.OK)
-					ReadDomainList(f);
-				
-				break ;
-			}
-		}
-		catch (Exception e) 
-		{
-			Trace.TraceInformation ("Can't Read from File due to : " + e.Message + e.StackTrace);
-		}
-	}
-
-	// Reads the computer list back from the file that the dialog names.
-	void ReadDomainList(FileDialog f)
-	{
 				{
 					domainFileName = Path.GetFileName(f.FileName);
 					domainFolder = Path.GetDirectoryName (f.FileName);
@@ -1222,6 +1202,14 @@ public sealed class SchedulerSettingsForm : Form {
 					}
 					s.Close ();
 				}
+				
+				break ;
+			}
+		}
+		catch (Exception e) 
+		{
+			Trace.TraceInformation ("Can't Read from File due to : " + e.Message + e.StackTrace);
+		}
 	}
 	
 	void RemoveSelectedDomain(object sender, EventArgs e)
