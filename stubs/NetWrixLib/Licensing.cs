@@ -4,11 +4,11 @@ using System;
 
 namespace NetWrixLib
 {
-	public enum LicenseType { Free, Evaluation, Commercial }
+	public enum LicenseType { }
 
-	public enum ProductType { Free, Standard, Enterprise }
+	public enum ProductType { }
 
-	public enum ProductStatus { Unknown, Evaluation, Free, Licensed, Expired }
+	public enum ProductStatus { }
 
 	public static class AD_Utils
 	{

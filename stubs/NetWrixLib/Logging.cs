@@ -33,17 +33,9 @@ namespace NetWrixLib
 
 		public void LogEvent(string type, string message)
 		{
-			string line = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "\t" + type + "\t" + sourceId + "\t"
-				+ (message ?? string.Empty).Replace("\r", " ").Replace("\n", " ");
-			try
-			{
-				lock (sync)
-					File.AppendAllText(GetLogPath(), line + Environment.NewLine);
-			}
-			catch (Exception ex)
-			{
-				Trace.TraceWarning("Cannot write event: " + ex.Message);
-			}
+			lock (sync)
+				File.AppendAllText(GetLogPath(), DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "\t" + type + "\t" + sourceId + "\t"
+					+ message + Environment.NewLine);
 		}
 
 		internal static string SafeFileName(string name)
@@ -62,8 +54,6 @@ namespace NetWrixLib
 		public static void InitTracing()
 		{
 			Trace.AutoFlush = true;
-			if (Trace.Listeners[ListenerName] != null)
-				return;
 			Assembly entry = Assembly.GetEntryAssembly();
 			string name = entry != null ? entry.GetName().Name : "application";
 			string path = Path.Combine(Path.GetTempPath(), CEventLog.SafeFileName(name) + ".log");

@@ -22,13 +22,7 @@ namespace NetWrixLib
 		// Returns null when sent, else the error text.
 		static string SendTestMessage(string recipients, string server, string port, string user)
 		{
-			int portNumber;
-			if (!int.TryParse(port, out portNumber) || portNumber < 1 || portNumber > 65535)
-				return "Invalid port: " + port;
-			string[] addresses = (recipients ?? string.Empty).Split(new char[] { ';', ',', ' ' },
-				StringSplitOptions.RemoveEmptyEntries);
-			if (addresses.Length == 0)
-				return "No recipients.";
+			string[] addresses = recipients.Split(new char[] { ';', ',', ' ' }, StringSplitOptions.RemoveEmptyEntries);
 			try
 			{
 				using (MailMessage message = new MailMessage())
@@ -38,12 +32,8 @@ namespace NetWrixLib
 						message.To.Add(address);
 					message.Subject = "Test message";
 					message.Body = "This is a test message sent to check the SMTP settings.";
-					message.IsBodyHtml = false;
-					using (SmtpClient client = new SmtpClient(server, portNumber))
-					{
-						client.Timeout = 30000;
+					using (SmtpClient client = new SmtpClient(server, int.Parse(port)))
 						client.Send(message);
-					}
 				}
 			}
 			catch (Exception ex)

@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
-using System.Text;
 using NetWrixLib.TaskScheduler;
 
 namespace NetWrixLib.TaskScheduler
@@ -55,10 +54,10 @@ namespace NetWrixLib
 				return false;
 			}
 			string[] lines = new string[] {
-				"job=" + Escape(jobName),
-				"arguments=" + Escape(arguments ?? string.Empty),
+				"job=" + jobName,
+				"arguments=" + arguments,
 				"enabled=" + (enabled ? "true" : "false"),
-				"user=" + Escape(user),
+				"user=" + user,
 				"start=" + start.ToString("o", CultureInfo.InvariantCulture),
 				"interval=" + intervalMinutes.ToString(CultureInfo.InvariantCulture),
 				"duration=" + durationMinutes.ToString(CultureInfo.InvariantCulture)
@@ -125,7 +124,7 @@ namespace NetWrixLib
 			{
 				int eq = line.IndexOf('=');
 				if (eq > 0)
-					task[line.Substring(0, eq)] = Unescape(line.Substring(eq + 1));
+					task[line.Substring(0, eq)] = line.Substring(eq + 1);
 			}
 			return task;
 		}
@@ -136,27 +135,6 @@ namespace NetWrixLib
 			if (task.ContainsKey(key))
 				int.TryParse(task[key], NumberStyles.Integer, CultureInfo.InvariantCulture, out value);
 			return value;
-		}
-
-		static string Escape(string s)
-		{
-			return s.Replace("\\", "\\\\").Replace("\r", "\\r").Replace("\n", "\\n");
-		}
-
-		static string Unescape(string s)
-		{
-			StringBuilder sb = new StringBuilder();
-			for (int i = 0; i < s.Length; i++)
-			{
-				if (s[i] == '\\' && i + 1 < s.Length)
-				{
-					i++;
-					sb.Append(s[i] == 'r' ? '\r' : s[i] == 'n' ? '\n' : s[i]);
-				}
-				else
-					sb.Append(s[i]);
-			}
-			return sb.ToString();
 		}
 	}
 }

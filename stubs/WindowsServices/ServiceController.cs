@@ -13,7 +13,7 @@ namespace System.ServiceProcess
 
 	public enum ServiceStartMode
 	{
-		Boot = 0, System = 1, Automatic = 2, Manual = 3, Disabled = 4
+		Automatic = 2, Manual = 3, Disabled = 4
 	}
 
 	public class ServiceController
@@ -28,7 +28,6 @@ namespace System.ServiceProcess
 		}
 
 		public string ServiceName { get { return Row().Name; } }
-		public string DisplayName { get { return Row().DisplayName; } }
 		public ServiceControllerStatus Status { get { return ToStatus(Row().State); } }
 		public void Refresh() { row = null; }
 
@@ -37,8 +36,6 @@ namespace System.ServiceProcess
 			ServiceRow current = Lookup();
 			if (string.Equals(current.StartMode, "Disabled", StringComparison.OrdinalIgnoreCase))
 				throw CannotStart(current.Name, 1058, "The service cannot be started, either because it is disabled or because it has no enabled devices associated with it.");
-			if (string.Equals(current.State, "Running", StringComparison.OrdinalIgnoreCase))
-				throw CannotStart(current.Name, 1056, "An instance of the service is already running.");
 			ServiceTable.SetState(machineName, current.Name, "Running");
 		}
 

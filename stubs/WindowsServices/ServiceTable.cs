@@ -23,8 +23,6 @@ namespace System.ServiceProcess
 			if (computer.Length == 0 || computer == ".")
 				computer = "localhost";
 			string dir = Environment.GetEnvironmentVariable("WINSERVICES_DIR");
-			if (string.IsNullOrEmpty(dir))
-				dir = Directory.GetCurrentDirectory();
 			if (Directory.Exists(dir))
 				foreach (string file in Directory.GetFiles(dir))
 					if (string.Equals(Path.GetFileName(file), computer + ".txt", StringComparison.OrdinalIgnoreCase))
@@ -32,19 +30,16 @@ namespace System.ServiceProcess
 			throw RpcUnavailable();
 		}
 
-		// A service of a line, or null for a blank line, a comment or a line without four fields.
+		// A service of a line, or null for a line without four fields.
 		static ServiceRow Parse(string line)
 		{
-			string text = line.Trim();
-			if (text.Length == 0 || text[0] == '#')
-				return null;
-			string[] fields = text.Split('|');
+			string[] fields = line.Trim().Split('|');
 			if (fields.Length < 4)
 				return null;
 			return new ServiceRow { Name = fields[0].Trim(), DisplayName = fields[1].Trim(), StartMode = fields[2].Trim(), State = fields[3].Trim() };
 		}
 
-		public static Exception RpcUnavailable()
+		static Exception RpcUnavailable()
 		{
 			return new COMException("The RPC server is unavailable. (Exception from HRESULT: 0x800706BA)", unchecked((int)0x800706BA));
 		}
@@ -76,25 +71,24 @@ namespace System.ServiceProcess
 			return byDisplayName;
 		}
 
-		// Rewrites the State field of the service's line; every other line (and line ending) stays as it was.
+		// Rewrites the State field of the service's line; every other line stays as it was.
 		public static void SetState(string computer, string serviceName, string state)
 		{
 			lock (Gate)
 			{
 				string file = FileOf(computer);
-				string[] lines = File.ReadAllText(file).Split('\n');
+				string[] lines = File.ReadAllLines(file);
 				for (int i = 0; i < lines.Length; i++)
 				{
 					ServiceRow row = Parse(lines[i]);
 					if (row == null || !string.Equals(row.Name, serviceName, StringComparison.OrdinalIgnoreCase))
 						continue;
-					bool cr = lines[i].EndsWith("\r");
-					string[] fields = lines[i].TrimEnd('\r').Split('|');
+					string[] fields = lines[i].Split('|');
 					fields[3] = state;
-					lines[i] = string.Join("|", fields) + (cr ? "\r" : "");
+					lines[i] = string.Join("|", fields);
 					break;
 				}
-				File.WriteAllText(file, string.Join("\n", lines));
+				File.WriteAllLines(file, lines);
 			}
 		}
 	}

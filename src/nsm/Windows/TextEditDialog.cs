@@ -1,4 +1,3 @@
-using System;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -9,7 +8,6 @@ public sealed class TextEditDialog : Form
 	private TextBox programTextBox;
 	private Label parametersLabel;
 	private TextBox parametersTextBox;
-	private Label placeholdersLabel;
 	private Button okButton;
 	private Button cancelButton;
 
@@ -22,12 +20,12 @@ public sealed class TextEditDialog : Form
 
 	public string GetSourcePath()
 	{
-		return programTextBox.Text.Trim();
+		return programTextBox.Text;
 	}
 
 	public string GetSourceText()
 	{
-		return parametersTextBox.Text.Trim();
+		return parametersTextBox.Text;
 	}
 
 	private void InitializeComponent()
@@ -36,7 +34,6 @@ public sealed class TextEditDialog : Form
 		this.programTextBox = new TextBox();
 		this.parametersLabel = new Label();
 		this.parametersTextBox = new TextBox();
-		this.placeholdersLabel = new Label();
 		this.okButton = new Button();
 		this.cancelButton = new Button();
 		this.SuspendLayout();
@@ -59,32 +56,25 @@ public sealed class TextEditDialog : Form
 		this.parametersTextBox.Name = "parametersTextBox";
 		this.parametersTextBox.TabIndex = 1;
 
-		this.placeholdersLabel.AutoSize = true;
-		this.placeholdersLabel.Location = new Point(9, 95);
-		this.placeholdersLabel.Text = string.Join(StringResources.Lookup(1478157503), new string[] {
-			StringResources.Lookup(1478156726), StringResources.Lookup(1478156383), StringResources.Lookup(1478156699),
-			StringResources.Lookup(1478156679), StringResources.Lookup(1478156403) });
-
 		this.okButton.DialogResult = DialogResult.OK;
-		this.okButton.Location = new Point(216, 120);
+		this.okButton.Location = new Point(216, 100);
 		this.okButton.Size = new Size(75, 23);
 		this.okButton.TabIndex = 2;
-		this.okButton.Text = StringResources.Lookup(1478150105);
+		this.okButton.Text = "OK";
 
 		this.cancelButton.DialogResult = DialogResult.Cancel;
-		this.cancelButton.Location = new Point(297, 120);
+		this.cancelButton.Location = new Point(297, 100);
 		this.cancelButton.Size = new Size(75, 23);
 		this.cancelButton.TabIndex = 3;
-		this.cancelButton.Text = StringResources.Lookup(1478150083);
+		this.cancelButton.Text = "Cancel";
 
 		this.AcceptButton = this.okButton;
 		this.CancelButton = this.cancelButton;
-		this.ClientSize = new Size(384, 155);
+		this.ClientSize = new Size(384, 135);
 		this.Controls.Add(this.programLabel);
 		this.Controls.Add(this.programTextBox);
 		this.Controls.Add(this.parametersLabel);
 		this.Controls.Add(this.parametersTextBox);
-		this.Controls.Add(this.placeholdersLabel);
 		this.Controls.Add(this.okButton);
 		this.Controls.Add(this.cancelButton);
 		this.FormBorderStyle = FormBorderStyle.FixedDialog;
