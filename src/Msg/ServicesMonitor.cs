@@ -67,13 +67,13 @@ public sealed class ServiceAuditor
             case "Paused":
                 return ServiceControllerStatus.Paused;
             case "Stop Pending":
-                return ServiceControllerStatus.PausePending;
+                return ServiceControllerStatus.StopPending;
             case "Start Pending":
                 return ServiceControllerStatus.StartPending;
             case "Continue Pending":
                 return ServiceControllerStatus.ContinuePending;
             case "Pause Pending":
-                return ServiceControllerStatus.StopPending;
+                return ServiceControllerStatus.PausePending;
             case "Unknown":
                 return ServiceControllerStatus.Stopped;
             default:
@@ -158,6 +158,8 @@ public sealed class ServiceAuditor
                     Trace.TraceError("Failed on computer {0} - {1}", srv.ServerName, ex.Message);
                 }
             }
+            oReturnCollection.Dispose();
+            oSearcher.Dispose();
         }
         catch (Exception ex)
         {
@@ -174,6 +176,7 @@ public sealed class ServiceAuditor
                 networkAccess = networkAccess + StringResources.Lookup(1478157503) + Resources2.GetResourceText010();
             }
             catch{
+                socket.Close();
                 Ping ping = new Ping();
                 try
                 {
@@ -187,6 +190,7 @@ public sealed class ServiceAuditor
                 {
                     networkAccess = networkAccess + StringResources.Lookup(1478157503) + (err.InnerException != null ? err.InnerException.Message : err.Message);
                 }
+                ping.Dispose();
             }
 
             lock (lstServersError)
@@ -581,6 +585,7 @@ public sealed class ServiceAuditor
                     Trace.TraceError(StringResources.Lookup(1478156352) + ex.Message);
                     programLog.Add(Resources2.GetResourceText026() + ex.Message, false);
                 }
+                process.Dispose();
                 if (!dStatusLogReport.ContainsKey(service))
                     dStatusLogReport.Add(service, programLog);
                 else

@@ -75,7 +75,7 @@ internal sealed class ProfileArguments
                 current.Append(c);
         }
 
-        lstArguments.Add(current.ToString());
+        if (current.Length > 0) lstArguments.Add(current.ToString());
         lstArguments.TrimExcess();
 
         return ParseArguments(lstArguments.ToArray(), ref tfInfo);
@@ -165,6 +165,8 @@ internal sealed class ProfileArguments
             tfInfo.nSmtpPort = int.Parse(value);
         else if (SmtpUserKey == name)
             tfInfo.strSmtpUser = value;
+        else if (SmtpPasswordKey == name)
+            tfInfo.strSmtpPass = value;
         else if (AdminAddressesKey == name)
         {
             try

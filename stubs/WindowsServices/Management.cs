@@ -44,6 +44,11 @@ namespace System.Management
 		{
 			return new ManagementObjectCollection(ServiceTable.Read(scope.Computer));
 		}
+
+		// Holds no connection, so nothing to release.
+		public void Dispose()
+		{
+		}
 	}
 
 	public class ManagementObjectCollection : IEnumerable<ManagementObject>
@@ -64,6 +69,11 @@ namespace System.Management
 		IEnumerator IEnumerable.GetEnumerator()
 		{
 			return GetEnumerator();
+		}
+
+		// Holds only the rows read, so nothing to release.
+		public void Dispose()
+		{
 		}
 	}
 

@@ -28,6 +28,16 @@ public class CheckTests
 			Assert.StartsWith("Cannot connect to computer pc3.invalid.", LoopbackSmtp.Part(message, "filename=NSM_unreachable_computers.txt"));
 			Assert.True(File.Exists(Path.Combine(folders.Data, "StoppedServices.txt")));
 		}
+
+		// Given as settings, with the password of a server that asks for one.
+		using (TestFolders folders = new TestFolders())
+		using (LoopbackSmtp smtp = new LoopbackSmtp(folders.Root, "secret"))
+		{
+			folders.Table("localhost", "Spooler|Print Spooler|Auto|Stopped");
+			new MonitorRunner().Run(new[] { "-smtpserver=127.0.0.1", "-smtpport=" + smtp.Port,
+				"-smtpuser=nsm@corp.example", "-smtppassword=secret", "-mailto=admin@corp.example" });
+			Assert.Contains(">Spooler</td>", LoopbackSmtp.Body(Assert.Single(smtp.Messages())));
+		}
 	}
 
 	[Fact]
@@ -131,6 +141,8 @@ public class CheckTests
 			Assert.Equal(2, task.lstAdminAddrs.Count);
 			Assert.Equal("%computer% %service%", task.strUserParameters);
 			Assert.False(task.bSendReport);
+			Assert.True(ProfileArguments.TryParseCommandLine("-smtpport=2528 -sendreport=true ", ref task));
+			Assert.True(task.bSendReport);
 
 			Assert.False(ProfileArguments.ParseArguments(new[] { "-unknown=1" }, ref task));
 			Assert.False(ProfileArguments.ParseArguments(new[] { "servers=pc1" }, ref task));

@@ -5,19 +5,25 @@ using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 
-// Debian's python3-aiosmtpd on loopback, keeping every message it receives in a maildir.
+// Debian's python3-aiosmtpd on loopback, keeping every message it receives in a maildir;
+// given a password, it takes mail only after AUTH as nsm@corp.example with that password.
 public sealed class LoopbackSmtp : IDisposable
 {
 	public readonly int Port;
 	readonly string maildir;
 	readonly Process server;
 
-	public LoopbackSmtp(string folder)
+	public LoopbackSmtp(string folder, string password = null)
 	{
 		Port = FreePort();
 		maildir = Path.Combine(folder, "mail");
-		server = Process.Start(new ProcessStartInfo("/usr/bin/python3",
-			"-m aiosmtpd -n -l 127.0.0.1:" + Port + " -c aiosmtpd.handlers.Mailbox \"" + maildir + "\"") { UseShellExecute = false });
+		string arguments = "-m aiosmtpd -n -l 127.0.0.1:" + Port + " -c aiosmtpd.handlers.Mailbox \"" + maildir + "\"";
+		if (password != null)
+			arguments = "-c \"import sys,time;from aiosmtpd.controller import Controller;from aiosmtpd.handlers import Mailbox;from aiosmtpd.smtp import AuthResult;"
+				+ "Controller(Mailbox(sys.argv[2]),hostname='127.0.0.1',port=int(sys.argv[1]),auth_required=True,auth_require_tls=False,"
+				+ "authenticator=lambda *a:AuthResult(success=(a[4].login,a[4].password)==(b'nsm@corp.example',sys.argv[3].encode()))).start();time.sleep(1e6)\" "
+				+ Port + " \"" + maildir + "\" " + password;
+		server = Process.Start(new ProcessStartInfo("/usr/bin/python3", arguments) { UseShellExecute = false });
 		for (int i = 0; i < 100; i++)
 		{
 			try { using (new TcpClient("127.0.0.1", Port)) return; }

@@ -109,6 +109,10 @@ public sealed class AlertMailer
 				NetWrixLib.CEventLog.GetInstance().LogEvent(StringResources.Lookup(1478149132), String.Format(Resources2.GetResourceText111(), adminAddr, LastError));
 				System.Diagnostics.Trace.TraceInformation(String.Format(Resources2.GetResourceText111(), adminAddr, LastError), StringResources.Lookup(1478149132));
 			}
+			finally
+			{
+				mailMessage.Dispose();
+			}
 		}
 		return bRes;
 	}
@@ -124,7 +128,7 @@ public sealed class AlertMailer
 			mailText.Append(SupportInfoBuilder.GetMachineSummary());
 			mailText.Append(SupportInfoBuilder.GetProductTitle());
 
-			foreach (string adminAddr in tiInfo.lstAdminAddrs)
+			foreach (string adminAddr in taskInfo.lstAdminAddrs)
 			{
 				MailMessage mailMessage = new MailMessage();
 
@@ -138,7 +142,7 @@ public sealed class AlertMailer
 				{
 					System.Diagnostics.Trace.TraceInformation(StringResources.Lookup(1478149361) + adminAddr);
 					mailMessage.To.Add(adminAddr);
-					SendSmtpEmail(tiInfo, mailMessage);
+					SendSmtpEmail(taskInfo, mailMessage);
 				}
 				catch (System.Runtime.InteropServices.COMException mex)
 				{
@@ -167,7 +171,7 @@ public sealed class AlertMailer
 
 		sc.Port = tiTaskInfo.nSmtpPort;
 		sc.Timeout = 1000000;
-		NetworkCredential networkCredential = new NetworkCredential();
+		NetworkCredential networkCredential = new NetworkCredential(tiTaskInfo.strSmtpUser, tiTaskInfo.strSmtpPass);
 		sc.Credentials = networkCredential;
 		mailMessage.SubjectEncoding = Encoding.UTF8;
 		mailMessage.BodyEncoding = Encoding.UTF8;
@@ -176,7 +180,7 @@ public sealed class AlertMailer
 		else
 			mailMessage.From = new MailAddress(tiTaskInfo.strSmtpUser + "@" + tiTaskInfo.strDomainName);
 
-		sc.Send(mailMessage);
+		using (sc) sc.Send(mailMessage);
 		mailMessage.Dispose();
 	}
 	#endregion

@@ -232,7 +232,8 @@ internal static class AppStartup
         try
         {
             System.Diagnostics.Trace.TraceInformation("Getting [{0}]...", p);
-            th = Registry.LocalMachine.OpenSubKey(StringResources.Lookup(1478159702) + s, false).GetValue(p).ToString();
+            using (RegistryKey key = Registry.LocalMachine.OpenSubKey(StringResources.Lookup(1478159702) + s, false))
+                th = key.GetValue(p).ToString();
         }
         catch (Exception ex)
         {
@@ -240,7 +241,8 @@ internal static class AppStartup
             System.Diagnostics.Trace.TraceWarning("SoftwareNetwrixNsm: " + ex.Message);
 			try
 			{
-				th = Registry.LocalMachine.OpenSubKey(StringResources.Lookup(1478159621) + s, false).GetValue(p).ToString();
+				using (RegistryKey key = Registry.LocalMachine.OpenSubKey(StringResources.Lookup(1478159621) + s, false))
+					th = key.GetValue(p).ToString();
 			}
 			catch (Exception ey)
 			{
@@ -258,7 +260,7 @@ internal static class AppStartup
         try
         {
             System.Diagnostics.Trace.TraceInformation("Setting [{0}]...",p);
-			RegistryKey key = Registry.LocalMachine.OpenSubKey(StringResources.Lookup(1478159702) + r, true);
+			using (RegistryKey key = Registry.LocalMachine.OpenSubKey(StringResources.Lookup(1478159702) + r, true))
             if (key !=null)
                 key.SetValue(p, num_default);
         }
@@ -320,6 +322,8 @@ internal static class AppStartup
             foreach (string line in ss)
 			{
                 string[] td = line.Split(Resources2.GetResourceText107().ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+				if (td.Length < 2)
+					continue;
 
 				if (!list.ContainsKey(td[0]))
 					list[td[0]] = new List<string>();
@@ -348,6 +352,8 @@ internal static class AppStartup
             {
                 
                 string[] td = line.Split(Resources2.GetResourceText107().ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+                if (td.Length == 0)
+                    continue;
 
                 list.Add(td[0]);
             }
@@ -457,18 +463,20 @@ internal static class AppStartup
     {
 		try
         {
-            var fl = new StreamWriter(Path.Combine(GetDataFolder(), fileName));
-            foreach (string k in list.Keys)
+            using (var fl = new StreamWriter(Path.Combine(GetDataFolder(), fileName)))
             {
-                foreach (string v in list[k])
+                foreach (string k in list.Keys)
                 {
-                    if (k == StringResources.Lookup(1478157469)) fl.WriteLine(v);
-                    else fl.WriteLine(k + StringResources.Lookup(1478160017) + v);
+                    foreach (string v in list[k])
+                    {
+                        if (k == StringResources.Lookup(1478157469)) fl.WriteLine(v);
+                        else fl.WriteLine(k + StringResources.Lookup(1478160017) + v);
 
+                    }
                 }
+                fl.Flush();
+                fl.Close();
             }
-            fl.Flush();
-            fl.Close();
             System.Diagnostics.Trace.TraceInformation(StringResources.Lookup(1478160009) + fileName + StringResources.Lookup(1478158717));
         }
 		catch (Exception ex)
