@@ -67,6 +67,25 @@ public class FullEditionTests
 			auditor.RunChecks();
 			Assert.Equal(new[] { "pc1" }, new List<string>(auditor.GetServiceBatches().Keys).ToArray());
 			Assert.Equal("Dhcp", Assert.Single(auditor.GetServiceBatches()["pc1"]).Description);
+
+			// A state that sorts before the local entry is no local entry; the local entry, chosen or typed over, lists this
+			// computer's services, also through Get State List, and they stay when the focus moves on to pick one.
+			foreach (string state in new[] { "dc1", "pc1" })
+				using (ServiceSelectionForm picker = new ServiceSelectionForm(new[] { state }, entries, "Exclude"))
+				{
+					picker.Show();
+					Application.DoEvents();
+					ComboBox states = Get<ComboBox>(picker, "cbStates");
+					ComboBox services = Get<ComboBox>(picker, "cbTaskValue");
+					Assert.Equal(state == "dc1" ? 0 : 1, services.Items.Count);
+					states.Focus();
+					states.SelectedItem = "LocalMachineState";
+					states.SelectAll();
+					states.SelectedText = "localmachinestate";
+					Assert.Empty(TestFolders.Answering(Get<Button>(picker, "btnLMTGetValue").PerformClick));
+					services.Focus();
+					Assert.Equal("W32Time", Assert.Single(services.Items));
+				}
 		}
 	}
 

@@ -38,7 +38,7 @@ public class SettingsTests
 				string message = Assert.Single(TestFolders.Answering(Button(form, "okButton").PerformClick, "CORP\\nsm"));
 				Assert.Equal("The settings were saved and the check is scheduled. Reports go to the recipients.", message);
 			}
-			Assert.Contains("Services Monitor settings", smtp.Messages()[1]);
+			Assert.Contains("Services Monitor settings", Assert.Single(smtp.Messages()));
 
 			CTaskInfo loaded = new CTaskInfo(true);
 			Assert.True(ProfileArguments.TryParseCommandLine(CScheduledTaskMaster.GetCmdLineParameters(), ref loaded));

@@ -55,20 +55,22 @@ public sealed class TestFolders : IDisposable
 		return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
 	}
 
-	// Runs click, answering each dialog that it opens: a message box is read and closed; another dialog gets
+	// Runs click, answering each dialog that it opens: a message box is read and cancelled; another dialog gets
 	// the next typed text in its first text box (or editable combo box) and its AcceptButton clicked, or is
-	// closed when nothing is left to type or it stays open after its answer. Returns the texts of the message boxes.
+	// cancelled when nothing is left to type, when it stays open after its answer or when it is shown again. Returns
+	// the texts of the message boxes.
 	public static List<string> Answering(Action click, params string[] typed)
 	{
 		List<string> shown = new List<string>();
 		Queue<string> texts = new Queue<string>(typed);
 		HashSet<Form> answered = new HashSet<Form>();
+		HashSet<Form> closing = new HashSet<Form>();
 		using (Timer timer = new Timer { Interval = 100 })
 		{
 			timer.Tick += delegate
 			{
 				Form dialog = Application.OpenForms[Application.OpenForms.Count - 1];
-				if (!dialog.Modal || dialog.DialogResult != DialogResult.None)
+				if (!dialog.Modal || dialog.DialogResult != DialogResult.None && closing.Contains(dialog))
 					return;
 				FieldInfo message = dialog.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
 				Control box = null;
@@ -77,13 +79,15 @@ public sealed class TestFolders : IDisposable
 						box = control;
 				if (message != null)
 					shown.Add((string)message.GetValue(dialog));
+				closing.Add(dialog);
+				dialog.FormClosed += delegate { closing.Remove(dialog); };
 				if (message == null && box != null && texts.Count > 0 && dialog.AcceptButton != null && answered.Add(dialog))
 				{
 					box.Text = texts.Dequeue();
 					dialog.BeginInvoke(new Action(dialog.AcceptButton.PerformClick));
 				}
 				else
-					dialog.Close();
+					dialog.DialogResult = DialogResult.Cancel;
 			};
 			timer.Start();
 			click();

@@ -121,7 +121,7 @@ public sealed class ServiceSelectionForm : System.Windows.Forms.Form
 		this.cbStates.Sorted = true;
 		this.cbStates.TabIndex = 1;
 		this.cbStates.SelectedIndexChanged += (object senderA, System.EventArgs eA) => {
-			if (this.cbStates.SelectedIndex == 0)
+			if ("LocalMachineState".Equals(this.cbStates.SelectedItem))
 			{
 
 				btnLMTGetValue.Enabled = false;
@@ -254,7 +254,7 @@ public sealed class ServiceSelectionForm : System.Windows.Forms.Form
 			Cursor.Current = Cursors.WaitCursor;
 			this.btnLMTGetValue.Enabled = false;
 			ServiceController[] services;
-			if (this.cbStates.Text.Equals("LocalService", StringComparison.InvariantCultureIgnoreCase))
+			if (this.cbStates.Text.Equals("LocalMachineState", StringComparison.InvariantCultureIgnoreCase))
 			{
 				services = ServiceController.GetServices(@"localhost");
 			}
@@ -291,7 +291,7 @@ public sealed class ServiceSelectionForm : System.Windows.Forms.Form
 
 	private void cbStates_Validated(object sender, EventArgs e)
 	{
-		if (this.cbStates.SelectedIndex == 0)
+		if (!"LocalMachineState".Equals(this.cbStates.SelectedItem))
 		{
 			cbTaskValue.Items.Clear();
 			cbTaskValue.Text = String.Empty;

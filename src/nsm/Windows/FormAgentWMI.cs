@@ -209,6 +209,7 @@ public sealed class SelectionDialog: Form
                                                      strNextForm);
             DialogResult drTarget;
             drTarget = frmFind.ShowDialog(this);
+            frmFind.Dispose();
         }
         catch (System.Exception exceptionInfo)
         {

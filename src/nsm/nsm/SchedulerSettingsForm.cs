@@ -107,8 +107,9 @@ public sealed class SchedulerSettingsForm : Form {
 		cellEditor.TextChanged += new EventHandler(delegate(Object o , EventArgs e)
 		{
 			TextBox t = (TextBox)o;
+			int n;
 
-			if(!String.IsNullOrEmpty(t.Text) && int.Parse(t.Text) > 100)
+			if(!String.IsNullOrEmpty(t.Text) && int.TryParse(t.Text, out n) && n > 100)
 			{
 				t.Text = "Invalid number was entered. Please reenter." ;
 				t.SelectAll();
@@ -185,7 +186,7 @@ public sealed class SchedulerSettingsForm : Form {
 			
 		}
 
-		sendMailCheckBox.Checked = info.bSendReport;
+		sendMailCheckBox.Checked = sendMailCheckBox.Checked || info.bSendReport;
 		recipientsTextBox.Enabled = sendMailCheckBox.Checked && scheduleCheckBox.Checked;
 		
 		logoPictureBox.Image = Resources2.GetIcon().ToBitmap();
@@ -922,7 +923,7 @@ public sealed class SchedulerSettingsForm : Form {
 				AppStartup.WriteAuditLog (new List<NameValuePair>());
 				AppStartup.ExportGroupEntries (new Dictionary<string, EntryCollection>());
 				for (int i = 0; i < this.taskInfo.ServerList.Count; ++i)
-					this.taskInfo.ServerList[i].ToLower ();
+					this.taskInfo.ServerList[i] = this.taskInfo.ServerList[i].ToLower ();
 
 				ok = CScheduledTaskMaster.SetScheduledTaskInfo (ProfileArguments.SaveProfile(taskInfo),  taskInfo.bTaskScheduled, c.ctrlUserName.Text, c.ctrlPasswd.Text,
 				                                         DateTime.Now , 10 ,1430,ref error);
@@ -963,6 +964,7 @@ public sealed class SchedulerSettingsForm : Form {
 					string s = string.Format (Resources2.GetResourceText037(),error);
 					Trace.TraceError  (s);
 					this.showMessage (s);
+					continue;
 				}
 
 				return true;
@@ -1072,7 +1074,7 @@ public sealed class SchedulerSettingsForm : Form {
 		if (!user.Contains(StringResources.Lookup(1478161985)))
 			user = user + StringResources.Lookup(1478161985) + taskInfo.strDomainName;
 
-		if (string.IsNullOrEmpty(user))
+		if (string.IsNullOrEmpty(smtpUserTextBox.Text.Trim()))
 		{
 			MessageBox.Show(Resources2.GetResourceText007());
 			return;
@@ -1111,8 +1113,9 @@ public sealed class SchedulerSettingsForm : Form {
 			if (msg.Msg == WM_SYSCOMMAND && msg.WParam.ToInt32() == 775)
 				About.Show();
 		}
-		catch (Exception)
+		catch (Exception ex)
 		{
+			Trace.TraceError(ex.ToString());
 		}
 	}
 
@@ -1156,14 +1159,16 @@ public sealed class SchedulerSettingsForm : Form {
 			{
 				if(!Directory.Exists (Path.GetDirectoryName (f.FileName)))
 					Directory.CreateDirectory (Path.GetDirectoryName (f.FileName));
-				StreamWriter s = new StreamWriter(f.FileName,false,System.Text.Encoding.Default);
-				for(int i = 0 ; i < domainListView.Items.Count ; ++i)
+				using (StreamWriter s = new StreamWriter(f.FileName,false,System.Text.Encoding.Default))
 				{
-					string str = domainListView.Items[i].Text ;
-					s.WriteLine (str);
+					for(int i = 0 ; i < domainListView.Items.Count ; ++i)
+					{
+						string str = domainListView.Items[i].Text ;
+						s.WriteLine (str);
+					}
+					s.Flush();
+					s.Close();
 				}
-				s.Flush();
-				s.Close();
 			}
 			break;
 		}
@@ -1184,23 +1189,25 @@ public sealed class SchedulerSettingsForm : Form {
 				{
 					domainFileName = Path.GetFileName(f.FileName);
 					domainFolder = Path.GetDirectoryName (f.FileName);
-					domainListView.Items.Clear ();
-					StreamReader s = new StreamReader (f.FileName,System.Text.Encoding.Default);
-					string str = null;
-					for(int count  = 0 ; (str = s.ReadLine( )) != null ; ++count)
+					using (StreamReader s = new StreamReader (f.FileName,System.Text.Encoding.Default))
 					{
-						if (domainListView.Items.Count >= 10 && !AppStartup.IsFullVersion)
+						domainListView.Items.Clear ();
+						string str = null;
+						for(int count  = 0 ; (str = s.ReadLine( )) != null ; ++count)
 						{
-							MessageBox.Show (this,Resources2.GetResourceText049(),
-							                 Resources2.GetResourceText079(), MessageBoxButtons.OK, MessageBoxIcon.Information);
-							break;
+							if (domainListView.Items.Count >= 10 && !AppStartup.IsFullVersion)
+							{
+								MessageBox.Show (this,Resources2.GetResourceText049(),
+								                 Resources2.GetResourceText079(), MessageBoxButtons.OK, MessageBoxIcon.Information);
+								break;
+							}
+							string c =str.Trim().ToLower();
+							if (!string.IsNullOrEmpty(c) && ! domainListView.Items.ContainsKey(c))
+								domainListView.Items.Add (c, c, -1);
+				   	
 						}
-						string c =str.Trim().ToLower();
-						if (!string.IsNullOrEmpty(c) && ! domainListView.Items.ContainsKey(c))
-							domainListView.Items.Add (c, c, -1);
-			   	
+						s.Close ();
 					}
-					s.Close ();
 				}
 				
 				break ;
