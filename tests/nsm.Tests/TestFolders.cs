@@ -79,8 +79,8 @@ public sealed class TestFolders : IDisposable
 						box = control;
 				if (message != null)
 					shown.Add((string)message.GetValue(dialog));
-				closing.Add(dialog);
-				dialog.FormClosed += delegate { closing.Remove(dialog); };
+				if (closing.Add(dialog))
+					dialog.FormClosed += delegate { closing.Remove(dialog); };
 				if (message == null && box != null && texts.Count > 0 && dialog.AcceptButton != null && answered.Add(dialog))
 				{
 					box.Text = texts.Dequeue();
