@@ -337,9 +337,9 @@ public sealed class ServiceAuditor
         {
             foreach (ServiceInfo curr in el.Value)
             {
-                if (!actualStates.ContainsKey(el.Key) || !actualStates[el.Key].Contains(curr.Description))
+                if (!actualStates.ContainsKey(el.Key) || !actualStates[el.Key].Contains(curr.ServiceName))
                 {
-                    Trace.TraceInformation(StringResources.Lookup(1478158285), el.Key, curr.Description);
+                    Trace.TraceInformation(StringResources.Lookup(1478158285), el.Key, curr.ServiceName);
                     return true;
                 }
             }
@@ -395,9 +395,9 @@ public sealed class ServiceAuditor
     {
         foreach (ServiceInfo service in stoppedServicesList)
         {
-            string strServerName = service.Name;
+            string strServerName = service.ComputerName;
 
-            if (service.Name.Equals(StringResources.Lookup(1478157888), StringComparison.InvariantCultureIgnoreCase))
+            if (service.ComputerName.Equals(StringResources.Lookup(1478157888), StringComparison.InvariantCultureIgnoreCase))
                 strServerName = ".";
 
             ServiceController sc = new ServiceController(service.DisplayName, strServerName);
@@ -413,7 +413,7 @@ public sealed class ServiceAuditor
             if (sc.Status == ServiceControllerStatus.Running)
             {
                 dStatusLogReport[service].Add(Resources2.GetResourceText053(), true);
-                RemoveService(service.Name, service.Description);
+                RemoveService(service.ComputerName, service.ServiceName);
             }
             else
                 if (sc.Status == ServiceControllerStatus.Stopped)
@@ -448,13 +448,13 @@ public sealed class ServiceAuditor
 			{
 				return false;
 			}
-			Trace.TraceInformation(StringResources.Lookup(1478157856) + el.Description + StringResources.Lookup(1478157832));
+			Trace.TraceInformation(StringResources.Lookup(1478157856) + el.ServiceName + StringResources.Lookup(1478157832));
 			objController.Start();
 		}
 		catch (Exception ex)
 		{
 			sMessage = ex.InnerException.Message;
-			String error = StringResources.Lookup(1478157826) + el.Description + StringResources.Lookup(1478158067) + ex.InnerException.Message;
+			String error = StringResources.Lookup(1478157826) + el.ServiceName + StringResources.Lookup(1478158067) + ex.InnerException.Message;
 			Trace.TraceError(error);
 			return false;
 		}
@@ -476,7 +476,7 @@ public sealed class ServiceAuditor
                 else
                     if (string.IsNullOrEmpty(sMessage))
                     {
-                        RemoveService(el.Name, el.Description);
+                        RemoveService(el.ComputerName, el.ServiceName);
                     }
                     else
                     {
@@ -571,7 +571,7 @@ public sealed class ServiceAuditor
                 parameters = parameters.Replace(StringResources.Lookup(1478156699), quote + RemoveQuotes(service.DisplayName) + quote);
                 parameters = parameters.Replace(StringResources.Lookup(1478156679), quote + DateTime.Today.ToShortDateString() + quote);
                 parameters = parameters.Replace(StringResources.Lookup(1478156403), quote + DateTime.Now.ToShortTimeString() + quote);
-                parameters = parameters.Replace(StringResources.Lookup(1478156383), quote + RemoveQuotes(service.Description) + quote);
+                parameters = parameters.Replace(StringResources.Lookup(1478156383), quote + RemoveQuotes(service.ServiceName) + quote);
                 ProcessStartInfo startInfo = new ProcessStartInfo(program, parameters);
                 BoolDictionary programLog = new BoolDictionary();
                 try
@@ -623,7 +623,7 @@ public sealed class ServiceAuditor
                     ServiceInfo delService = dEl.Value.FindByName(curr);
                     if (delService != null)
                     {
-                        Trace.TraceInformation(StringResources.Lookup(1478156292), delService.Description, delService.Name);
+                        Trace.TraceInformation(StringResources.Lookup(1478156292), delService.ServiceName, delService.ComputerName);
                         dEl.Value.Remove(delService);
                     }
                 }

@@ -11,7 +11,7 @@ public sealed class EntryCollection : List<ServiceInfo>
     public ServiceInfo FindByName(string strName)
     {
 
-     ServiceInfo ct =   Find(delegate(ServiceInfo info) { return info.Description.Equals(strName, StringComparison.InvariantCultureIgnoreCase); });
+     ServiceInfo ct =   Find(delegate(ServiceInfo info) { return info.ServiceName.Equals(strName, StringComparison.InvariantCultureIgnoreCase); });
 
     return ct;
     }

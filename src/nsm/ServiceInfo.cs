@@ -2,15 +2,15 @@ using System.ServiceProcess;
 
 public sealed class ServiceInfo
 { 
-	public string Name;	   	
+	public string ComputerName;	   	
 	public string DisplayName;
-	public string Description;
+	public string ServiceName;
 	ServiceControllerStatus status;
 	ServiceStartMode startMode;
-	public ServiceInfo(string name, string displayName, string description, ServiceControllerStatus serviceStatus, ServiceStartMode serviceStartMode)
+	public ServiceInfo(string computerName, string displayName, string serviceName, ServiceControllerStatus serviceStatus, ServiceStartMode serviceStartMode)
 	{	
-		Name = name;
-        Description = description;
+		ComputerName = computerName;
+        ServiceName = serviceName;
 		status = serviceStatus;
 		startMode = serviceStartMode;
 		DisplayName = displayName;

@@ -28,8 +28,8 @@ internal static class SupportInfoBuilder
             : StringResources.Lookup(1478151571);
 
         decStr.Append(StringResources.Lookup(1478151295));
-        decStr.Append(string.Format(StringResources.Lookup(1478151280), decColor, service.Name));
-        decStr.Append(string.Format(StringResources.Lookup(1478151280), decColor, service.Description));
+        decStr.Append(string.Format(StringResources.Lookup(1478151280), decColor, service.ComputerName));
+        decStr.Append(string.Format(StringResources.Lookup(1478151280), decColor, service.ServiceName));
 
         if (showDetails)
         {

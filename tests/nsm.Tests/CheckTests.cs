@@ -56,7 +56,7 @@ public class CheckTests
 			ServiceAuditor auditor = new ServiceAuditor(TestFolders.Profile(25, "pc1", "pc2.invalid"));
 			auditor.RunChecks();
 
-			List<string> found = auditor.GetServiceBatches()["pc1"].ConvertAll(s => s.Description);
+			List<string> found = auditor.GetServiceBatches()["pc1"].ConvertAll(s => s.ServiceName);
 			Assert.Equal(new[] { "Stopped1", "Boot1", "System1" }, found.ToArray());
 			NameValuePair error = Assert.Single(auditor.GetErrors());
 			Assert.Equal("pc2.invalid", error.Name);

@@ -19,7 +19,7 @@ public class FullEditionTests
 	static List<string> Actions(ServiceAuditor auditor, string service)
 	{
 		foreach (KeyValuePair<ServiceInfo, BoolDictionary> pair in auditor.GetResults())
-			if (pair.Key.Description == service)
+			if (pair.Key.ServiceName == service)
 				return new List<string>(pair.Value.Keys);
 		return null;
 	}
@@ -66,7 +66,7 @@ public class FullEditionTests
 			ServiceAuditor auditor = new ServiceAuditor(task);
 			auditor.RunChecks();
 			Assert.Equal(new[] { "pc1" }, new List<string>(auditor.GetServiceBatches().Keys).ToArray());
-			Assert.Equal("Dhcp", Assert.Single(auditor.GetServiceBatches()["pc1"]).Description);
+			Assert.Equal("Dhcp", Assert.Single(auditor.GetServiceBatches()["pc1"]).ServiceName);
 
 			// A state that sorts before the local entry is no local entry; the local entry, chosen or typed over, lists this
 			// computer's services, also through Get State List, and they stay when the focus moves on to pick one.
@@ -103,7 +103,7 @@ public class FullEditionTests
 			task.bUseIncludeServices = true;
 			ServiceAuditor auditor = new ServiceAuditor(task);
 			auditor.RunChecks();
-			Assert.Equal("Fax", Assert.Single(auditor.GetServiceBatches()["pc1"]).Description);
+			Assert.Equal("Fax", Assert.Single(auditor.GetServiceBatches()["pc1"]).ServiceName);
 		}
 	}
 
@@ -146,7 +146,7 @@ public class FullEditionTests
 			Assert.Equal(new[] { "The service was started." }, Actions(auditor, "Spooler").ToArray());
 			Assert.Contains("disabled", Assert.Single(Actions(auditor, "Fax")));
 			Assert.Contains("Spooler|Print Spooler|Auto|Running", File.ReadAllLines(Path.Combine(folders.Tables, "pc1.txt")));
-			Assert.Equal("Fax", Assert.Single(auditor.GetServiceBatches()["pc1"]).Description);
+			Assert.Equal("Fax", Assert.Single(auditor.GetServiceBatches()["pc1"]).ServiceName);
 		}
 	}
 

@@ -419,7 +419,7 @@ internal static class AppStartup
 				{
 					foreach (ServiceInfo service in group.Value)
 					{
-						file.WriteLine(string.Format(StringResources.Lookup(1478160268), fileHead, group.Key, service.Description, System.DateTime.Now.Ticks, System.DateTime.Now));
+						file.WriteLine(string.Format(StringResources.Lookup(1478160268), fileHead, group.Key, service.ServiceName, System.DateTime.Now.Ticks, System.DateTime.Now));
 						count++;
 					}
 				}
