@@ -139,7 +139,7 @@ public sealed class ServiceAuditor
 
                     #region Alerting
 
-                    bFlag = taskInfo.bUseOmitServices && AppStartup.IsItemAllowed(srv.ServerName, strName);
+                    bFlag = taskInfo.bUseOmitServices && AppStartup.IsServiceExcluded(srv.ServerName, strName);
                     if(!bFlag)
                     {
                         bFlag = !srv.Services.Contains(strName.ToLower()) && (!srv.CheckAutoServices || startmode != ServiceStartMode.Automatic);
@@ -287,7 +287,7 @@ public sealed class ServiceAuditor
         {
             List<Thread> lstThread;
             
-            lstCheckServers = MakeListServerSettings(taskInfo, taskInfo.ServerList, AppStartup.PolicyValues, out DeferredServers);
+            lstCheckServers = MakeListServerSettings(taskInfo, taskInfo.ServerList, AppStartup.IncludedServices, out DeferredServers);
             
 
             bool isCheckServer = SequentialMode;
@@ -495,7 +495,7 @@ public sealed class ServiceAuditor
         foreach (KeyValuePair<string, EntryCollection> el in dMonitoredService)
         {
             BoolDictionary machineLog = new BoolDictionary();
-            if (AppStartup.IsFullVersion && AppStartup.ConfigLines.Contains(el.Key.ToLower()))
+            if (AppStartup.IsFullVersion && AppStartup.NoRebootComputers.Contains(el.Key.ToLower()))
             {
                 Trace.TraceInformation(StringResources.Lookup(1478158028) + el.Key + StringResources.Lookup(1478158018));
             }

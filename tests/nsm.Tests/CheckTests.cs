@@ -98,21 +98,21 @@ public class CheckTests
 			folders.Table("pc1", "Spooler|Print Spooler|Auto|Stopped", "Dhcp|DHCP Client|Auto|Running");
 			folders.Table("pc2", "Fax|Fax|Manual|Stopped");
 			ServiceAuditor first = Audit(task);
-			Assert.True(first.HasMissingEntries(AppStartup.LoadUserGroups()));
-			AppStartup.WriteAuditLog(first.GetErrors());
-			AppStartup.ExportGroupEntries(first.GetServiceBatches());
+			Assert.True(first.HasMissingEntries(AppStartup.LoadStoppedServices()));
+			AppStartup.SaveUnreachableComputers(first.GetErrors());
+			AppStartup.SaveStoppedServices(first.GetServiceBatches());
 
 			ServiceAuditor same = Audit(task);
-			Assert.False(same.HasMissingEntries(AppStartup.LoadUserGroups()));
-			Assert.False(same.HasUnlistedErrors(AppStartup.LoadUserNames()));
+			Assert.False(same.HasMissingEntries(AppStartup.LoadStoppedServices()));
+			Assert.False(same.HasUnlistedErrors(AppStartup.LoadUnreachableComputers()));
 
 			folders.Table("pc1", "Spooler|Print Spooler|Auto|Stopped", "Dhcp|DHCP Client|Auto|Stopped");
 			File.Delete(Path.Combine(folders.Tables, "pc2.txt"));
 			ServiceAuditor worse = Audit(task);
-			Assert.True(worse.HasMissingEntries(AppStartup.LoadUserGroups()));
-			Assert.True(worse.HasUnlistedErrors(AppStartup.LoadUserNames()));
-			AppStartup.WriteAuditLog(worse.GetErrors());
-			Assert.Equal(new[] { "pc2" }, AppStartup.LoadUserNames().ToArray());
+			Assert.True(worse.HasMissingEntries(AppStartup.LoadStoppedServices()));
+			Assert.True(worse.HasUnlistedErrors(AppStartup.LoadUnreachableComputers()));
+			AppStartup.SaveUnreachableComputers(worse.GetErrors());
+			Assert.Equal(new[] { "pc2" }, AppStartup.LoadUnreachableComputers().ToArray());
 		}
 	}
 

@@ -55,7 +55,7 @@ public class FullEditionTests
 			foreach (ListViewItem item in entries.Items)
 				list.Add(item.Name);
 			using (SchedulerSettingsForm form = new SchedulerSettingsForm(new CTaskInfo(true)))
-				AppStartup.PolicyRules = (Dictionary<string, List<string>>)typeof(SchedulerSettingsForm)
+				AppStartup.ExcludedServices = (Dictionary<string, List<string>>)typeof(SchedulerSettingsForm)
 					.GetMethod("ToServerServiceMap", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { list });
 			AppStartup.SaveAllConfig();
 			Assert.Equal(new[] { "pc1\\Spooler", "W32Time" }, File.ReadAllLines(Path.Combine(folders.Data, "ExcludeServices.txt")));
@@ -98,7 +98,7 @@ public class FullEditionTests
 			folders.Table("pc1", "Fax|Fax|Manual|Stopped", "Spooler|Print Spooler|Manual|Stopped");
 			File.WriteAllLines(Path.Combine(folders.Data, "IncludeServices.txt"), new[] { "pc1\\Fax" });
 			AppStartup.LoadAllConfig();
-			AppStartup.PolicyValues["pc1"][0] = AppStartup.PolicyValues["pc1"][0].ToLower();
+			AppStartup.IncludedServices["pc1"][0] = AppStartup.IncludedServices["pc1"][0].ToLower();
 			CTaskInfo task = TestFolders.Profile(25, "pc1");
 			task.bUseIncludeServices = true;
 			ServiceAuditor auditor = new ServiceAuditor(task);
@@ -137,7 +137,7 @@ public class FullEditionTests
 		{
 			AppStartup.IsFullVersion = true;
 			folders.Table("pc1", "Spooler|Print Spooler|Auto|Stopped", "Fax|Fax|Disabled|Stopped");
-			AppStartup.PolicyValues["pc1"] = new List<string> { "fax" };
+			AppStartup.IncludedServices["pc1"] = new List<string> { "fax" };
 			CTaskInfo task = TestFolders.Profile(25, "pc1");
 			task.bUseIncludeServices = true;
 			task.bStartService = true;

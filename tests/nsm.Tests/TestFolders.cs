@@ -28,8 +28,8 @@ public sealed class TestFolders : IDisposable
 		AppStartup.LicenseInfo = new NetWrixLib.LicenseHelper(StringResources.Lookup(1478157080), StringResources.Lookup(1478156422), new string[0], true, false);
 		CTaskInfo.strError = string.Empty;
 		AppStartup.LoadAllConfig();
-		AppStartup.UserNames = AppStartup.LoadUserNames();
-		AppStartup.UserGroups = AppStartup.LoadUserGroups();
+		AppStartup.UnreachableComputers = AppStartup.LoadUnreachableComputers();
+		AppStartup.StoppedServices = AppStartup.LoadStoppedServices();
 	}
 
 	// One line a service: Name|DisplayName|StartMode|State

@@ -31,12 +31,12 @@ internal static class AppStartup
 	public static CTaskInfo TaskInfo;
  
 
-	public static List<string> UserNames;
+	public static List<string> UnreachableComputers;
 
-	public static Dictionary<string, List<string>> UserGroups;
-	public static List<string> ConfigLines;
-	public static Dictionary<string, List<string>> PolicyRules;
-    public static Dictionary<string, List<string>> PolicyValues;
+	public static Dictionary<string, List<string>> StoppedServices;
+	public static List<string> NoRebootComputers;
+	public static Dictionary<string, List<string>> ExcludedServices;
+    public static Dictionary<string, List<string>> IncludedServices;
 
     static AppStartup()
     {
@@ -46,9 +46,9 @@ internal static class AppStartup
         IsInitialized = false;
         strProgramDataPath = string.Empty;
         TaskInfo = new CTaskInfo(true);
-        ConfigLines = new List<string>();
-        PolicyRules = new Dictionary<string, List<string>>();
-        PolicyValues = new Dictionary<string, List<string>>();
+        NoRebootComputers = new List<string>();
+        ExcludedServices = new Dictionary<string, List<string>>();
+        IncludedServices = new Dictionary<string, List<string>>();
     }
 
     public static bool GetIsInitialized()
@@ -164,15 +164,15 @@ internal static class AppStartup
 				MonitorRunner runner = new MonitorRunner();
 
 				// Always convert to lower case.
-				foreach (string key in PolicyValues.Keys)
+				foreach (string key in IncludedServices.Keys)
 				{
-					for (int i = 0; i < PolicyValues[key].Count; ++i)
+					for (int i = 0; i < IncludedServices[key].Count; ++i)
 					{
-						PolicyValues[key][i] = PolicyValues[key][i].ToLower();
+						IncludedServices[key][i] = IncludedServices[key][i].ToLower();
 					}
 				}
-				UserNames = LoadUserNames();
-				UserGroups = LoadUserGroups();
+				UnreachableComputers = LoadUnreachableComputers();
+				StoppedServices = LoadStoppedServices();
 
                 runner.Run(parameters);
 			}
@@ -309,7 +309,7 @@ internal static class AppStartup
 
         SetValue(StringResources.Lookup(1478157080), StringResources.Lookup(1478159409), DateTime.Now.ToString());
     }
-	internal static Dictionary<string, List<string>> LoadUserGroups()
+	internal static Dictionary<string, List<string>> LoadStoppedServices()
 	{
         string path = Path.Combine(GetDataFolder(), Resources2.GetResourceText004());
         Dictionary<string, List<string>> list = new Dictionary<string, List<string>>();
@@ -337,7 +337,7 @@ internal static class AppStartup
         System.Diagnostics.Trace.TraceInformation("getScrettKeys success");
 		return list;
 	}
-    internal static List<string> LoadUserNames()
+    internal static List<string> LoadUnreachableComputers()
     {
         List<string> list = new List<string>();
         
@@ -370,8 +370,8 @@ internal static class AppStartup
     /// <summary>
 	/// Writes the given items to the data file.
     /// </summary>
-    /// <param name="notifications"></param>
-	internal static void WriteAuditLog(List<NameValuePair> notifications)
+    /// <param name="computers"></param>
+	internal static void SaveUnreachableComputers(List<NameValuePair> computers)
 	{
         string path = Path.Combine(GetDataFolder(), Resources2.GetResourceText005());
 		string fileHead;
@@ -386,13 +386,13 @@ internal static class AppStartup
 			fileHead = Resources2.GetResourceText107();
 			using (StreamWriter file = new System.IO.StreamWriter(path))
 			{
-				foreach (NameValuePair notif in notifications)
+				foreach (NameValuePair computer in computers)
 				{
-					line = string.Format(StringResources.Lookup(1478160382), fileHead, notif.Name, System.DateTime.Now.Ticks, System.DateTime.Now);
+					line = string.Format(StringResources.Lookup(1478160382), fileHead, computer.Name, System.DateTime.Now.Ticks, System.DateTime.Now);
 					file.WriteLine(line);
 				}
 			}
-			System.Diagnostics.Trace.TraceInformation("Set {0} for monitoring in the registry", notifications.Count);
+			System.Diagnostics.Trace.TraceInformation("Set {0} for monitoring in the registry", computers.Count);
 		}
 		catch (Exception ex)
 		{
@@ -403,8 +403,8 @@ internal static class AppStartup
 	/// <summary>
 	/// Writes the services of every group to the data file.
 	/// </summary>
-	/// <param name="groups"></param>
-	internal static void ExportGroupEntries(Dictionary<string, EntryCollection> groups)
+	/// <param name="services"></param>
+	internal static void SaveStoppedServices(Dictionary<string, EntryCollection> services)
 	{
 		string path = Path.Combine(GetDataFolder(), Resources2.GetResourceText004());
 		try
@@ -415,11 +415,11 @@ internal static class AppStartup
 			int count = 0;
 			using (StreamWriter file = new StreamWriter(path))
 			{
-				foreach (KeyValuePair<string, EntryCollection> group in groups)
+				foreach (KeyValuePair<string, EntryCollection> computer in services)
 				{
-					foreach (ServiceInfo service in group.Value)
+					foreach (ServiceInfo service in computer.Value)
 					{
-						file.WriteLine(string.Format(StringResources.Lookup(1478160268), fileHead, group.Key, service.ServiceName, System.DateTime.Now.Ticks, System.DateTime.Now));
+						file.WriteLine(string.Format(StringResources.Lookup(1478160268), fileHead, computer.Key, service.ServiceName, System.DateTime.Now.Ticks, System.DateTime.Now));
 						count++;
 					}
 				}
@@ -434,9 +434,9 @@ internal static class AppStartup
 
     public static void SaveAllConfig()
     {
-		saveRegistryNotificationsKeyValueList(PolicyRules, StringResources.Lookup(1478156912));
-		saveRegistryNotificationsKeyValueList(PolicyValues, StringResources.Lookup(1478159890));
-		saveListToTxt(ConfigLines, StringResources.Lookup(1478160117));
+		saveConfigDictionary(ExcludedServices, StringResources.Lookup(1478156912));
+		saveConfigDictionary(IncludedServices, StringResources.Lookup(1478159890));
+		saveListToTxt(NoRebootComputers, StringResources.Lookup(1478160117));
     }
 
     static void saveListToTxt(List<string> list, string fileName)
@@ -459,7 +459,7 @@ internal static class AppStartup
 	/// </summary>
     /// <param name="list"></param>
     /// <param name="fileName"></param>
-    static void saveRegistryNotificationsKeyValueList(Dictionary<string, List<string>> list, string fileName)
+    static void saveConfigDictionary(Dictionary<string, List<string>> list, string fileName)
     {
 		try
         {
@@ -483,16 +483,16 @@ internal static class AppStartup
 		{
 			System.Diagnostics.Trace.TraceError(StringResources.Lookup(1478158707) + fileName + StringResources.Lookup(1478158324) + ex.Message);
 			if (MessageBox.Show(StringResources.Lookup(1478158707) + fileName + StringResources.Lookup(1478158676) + ex.Message, StringResources.Lookup(1478158663), MessageBoxButtons.RetryCancel, MessageBoxIcon.Error) == DialogResult.Retry)
-				saveRegistryNotificationsKeyValueList(list, fileName);
+				saveConfigDictionary(list, fileName);
 		}
     }
 
 
     public static void LoadAllConfig()
     {
-		PolicyRules = LoadConfigDictionary(StringResources.Lookup(1478156912));
-		PolicyValues = LoadConfigDictionary(StringResources.Lookup(1478159890));
-        ConfigLines = getListFromTxt(StringResources.Lookup(1478160117));
+		ExcludedServices = LoadConfigDictionary(StringResources.Lookup(1478156912));
+		IncludedServices = LoadConfigDictionary(StringResources.Lookup(1478159890));
+        NoRebootComputers = getListFromTxt(StringResources.Lookup(1478160117));
     }
     static List<string> getListFromTxt(string fileName)
     {
@@ -565,10 +565,10 @@ internal static class AppStartup
         }
         return list;
     }
-    internal static bool IsItemAllowed(string repname, string param1)
+    internal static bool IsServiceExcluded(string computer, string service)
     {
-        if ((PolicyRules.ContainsKey(StringResources.Lookup(1478157469))) && (PolicyRules[StringResources.Lookup(1478157469)].Contains(param1))) return true;
-        if ((PolicyRules.ContainsKey(repname)) && (PolicyRules[repname].Contains(param1))) return true;
+        if ((ExcludedServices.ContainsKey(StringResources.Lookup(1478157469))) && (ExcludedServices[StringResources.Lookup(1478157469)].Contains(service))) return true;
+        if ((ExcludedServices.ContainsKey(computer)) && (ExcludedServices[computer].Contains(service))) return true;
 
         return false;
     }

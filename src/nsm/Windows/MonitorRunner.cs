@@ -38,11 +38,11 @@ internal sealed class MonitorRunner
                 System.Diagnostics.Trace.TraceError(StringResources.Lookup(1478149015)
                                                        + ex.Message + StringResources.Lookup(1478148732) + ex.StackTrace);
             }
-            if (AppStartup.IsFullVersion && taskInfo.bUseOmitServices) auditor.PruneServices(AppStartup.PolicyRules);
+            if (AppStartup.IsFullVersion && taskInfo.bUseOmitServices) auditor.PruneServices(AppStartup.ExcludedServices);
             bool hasUnlistedErrors;
-            hasUnlistedErrors = auditor.HasUnlistedErrors(AppStartup.UserNames);
+            hasUnlistedErrors = auditor.HasUnlistedErrors(AppStartup.UnreachableComputers);
             bool hasMissingEntries;
-            hasMissingEntries = auditor.HasMissingEntries(AppStartup.UserGroups);
+            hasMissingEntries = auditor.HasMissingEntries(AppStartup.StoppedServices);
             bool bIsCheckDue;
             bIsCheckDue = AppStartup.IsCheckDue() && (auditor.GetServiceBatches().Count > 0 ||
                 auditor.GetErrors().Count > 0);
@@ -65,8 +65,8 @@ internal sealed class MonitorRunner
                         AppStartup.RecordCheckTime();
                 }
             }
-            AppStartup.WriteAuditLog(auditor.GetErrors());
-            AppStartup.ExportGroupEntries(auditor.GetServiceBatches());
+            AppStartup.SaveUnreachableComputers(auditor.GetErrors());
+            AppStartup.SaveStoppedServices(auditor.GetServiceBatches());
 
             if (!string.IsNullOrEmpty(CTaskInfo.strError))
             {

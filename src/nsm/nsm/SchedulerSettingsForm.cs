@@ -920,8 +920,8 @@ public sealed class SchedulerSettingsForm : Form {
 				bool ok = true ;
 				string error = string.Empty;
 				AppStartup.SaveAllConfig ();
-				AppStartup.WriteAuditLog (new List<NameValuePair>());
-				AppStartup.ExportGroupEntries (new Dictionary<string, EntryCollection>());
+				AppStartup.SaveUnreachableComputers (new List<NameValuePair>());
+				AppStartup.SaveStoppedServices (new Dictionary<string, EntryCollection>());
 				for (int i = 0; i < this.taskInfo.ServerList.Count; ++i)
 					this.taskInfo.ServerList[i] = this.taskInfo.ServerList[i].ToLower ();
 
@@ -1023,12 +1023,12 @@ public sealed class SchedulerSettingsForm : Form {
 			return false;
 		}
 
-		if(AppStartup.PolicyValues.Count == 0)
+		if(AppStartup.IncludedServices.Count == 0)
 			includeServicesCheckBox.Checked = false;
-		if(AppStartup.PolicyRules.Count == 0)
+		if(AppStartup.ExcludedServices.Count == 0)
 			excludeServicesCheckBox.Checked = false;
 
-		if(! (autoServicesCheckBox.Checked || ( includeServicesCheckBox.Checked && AppStartup.PolicyValues.Count != 0)) )
+		if(! (autoServicesCheckBox.Checked || ( includeServicesCheckBox.Checked && AppStartup.IncludedServices.Count != 0)) )
 		{
 			showMessage( Resources2.GetResourceText035());
 			return false ;
@@ -1345,8 +1345,8 @@ public sealed class SchedulerSettingsForm : Form {
 	{
 		ArrayList arrlist = new ArrayList () ;
 		
-		foreach(string c in AppStartup.PolicyRules.Keys)
-			foreach(string s in AppStartup.PolicyRules[c])
+		foreach(string c in AppStartup.ExcludedServices.Keys)
+			foreach(string s in AppStartup.ExcludedServices[c])
 				arrlist.Add(c + '\\' + s);
 		
 		List<string> ls = new List<string>(domainListView.Items.Count);
@@ -1364,7 +1364,7 @@ public sealed class SchedulerSettingsForm : Form {
 		{
 			if (res.result.Count == 0)
                 excludeServicesCheckBox.Checked = false;
-			AppStartup.PolicyRules = ToServerServiceMap(arrlist);
+			AppStartup.ExcludedServices = ToServerServiceMap(arrlist);
 		}
 	}
 		
@@ -1401,8 +1401,8 @@ public sealed class SchedulerSettingsForm : Form {
 	void includeModifyButton_Click(object o, EventArgs e)
 	{
 		ArrayList arrlist = new ArrayList () ;
-		foreach(string c in AppStartup.PolicyValues.Keys)
-			foreach(string s in AppStartup.PolicyValues[c])
+		foreach(string c in AppStartup.IncludedServices.Keys)
+			foreach(string s in AppStartup.IncludedServices[c])
 				arrlist.Add(c + '\\' + s);
 
 		List<string> ls = new List<string>(domainListView.Items.Count);
@@ -1420,7 +1420,7 @@ public sealed class SchedulerSettingsForm : Form {
 		{
 			if (res.result.Count == 0)
 				includeServicesCheckBox.Checked = false;
-			AppStartup.PolicyValues = ToServerServiceMap(arrlist);
+			AppStartup.IncludedServices = ToServerServiceMap(arrlist);
 		}
     }
 		void domainListView_SelectedIndexChanged(Object o, EventArgs e)
