@@ -17,21 +17,21 @@ public sealed class ServiceAuditor
     private CTaskInfo taskInfo;
     protected bool hasPendingWork = false;
 
-    internal static bool SequentialMode = false;
+    internal static bool ParallelMode = false;
 
     private List<ServerSettings> lstCheckServers = new List<ServerSettings>();
     private List<NameValuePair> lstServersError = new List<NameValuePair>();
     private Dictionary<string, EntryCollection> dMonitoredService = new Dictionary<string, EntryCollection>();
     private Dictionary<ServiceInfo, BoolDictionary> dStatusLogReport = new Dictionary<ServiceInfo, BoolDictionary>();
 
-    public List<string> DeferredServers = new List<string>();
+    public List<string> UncheckedServers = new List<string>();
 
     public ServiceAuditor(CTaskInfo task)
     {
         taskInfo = task;
         tsNow = DateTime.Now.TimeOfDay;
 
-        hasPendingWork = (task.bUserProgram || task.bRebootComp || task.bStartService) ? true : false;
+        hasPendingWork = task.bUserProgram || task.bRebootComp || task.bStartService;
     }
 
     public bool GetPendingWork()
@@ -44,7 +44,7 @@ public sealed class ServiceAuditor
         return dStatusLogReport;
     }
 
-    public Dictionary<string, EntryCollection> GetServiceBatches()
+    public Dictionary<string, EntryCollection> GetStoppedServices()
     {
         return dMonitoredService;
     }
@@ -287,12 +287,10 @@ public sealed class ServiceAuditor
         {
             List<Thread> lstThread;
             
-            lstCheckServers = MakeListServerSettings(taskInfo, taskInfo.ServerList, AppStartup.IncludedServices, out DeferredServers);
+            lstCheckServers = MakeListServerSettings(taskInfo, taskInfo.ServerList, AppStartup.IncludedServices, out UncheckedServers);
             
 
-            bool isCheckServer = SequentialMode;
-
-			if (isCheckServer)
+			if (ParallelMode)
 			{
 				lstThread = new List<Thread>();
 				foreach (ServerSettings server in lstCheckServers)
@@ -330,7 +328,7 @@ public sealed class ServiceAuditor
         }
     }
 
-    internal bool HasMissingEntries(Dictionary<string, List<string>> actualStates)
+    internal bool HasNewStoppedServices(Dictionary<string, List<string>> actualStates)
     {
 
         foreach (KeyValuePair<string, EntryCollection> el in dMonitoredService)
@@ -348,7 +346,7 @@ public sealed class ServiceAuditor
         return false;
     }
 
-    internal bool HasUnlistedErrors(List<string> actualServerList)
+    internal bool HasNewUnreachableComputers(List<string> actualServerList)
     {
         foreach (NameValuePair el in lstServersError)
         {
@@ -365,7 +363,7 @@ public sealed class ServiceAuditor
     {
         dStatusLogReport.Clear();
 
-        foreach (KeyValuePair<string, EntryCollection> el in GetServiceBatches())
+        foreach (KeyValuePair<string, EntryCollection> el in GetStoppedServices())
         {
             foreach (ServiceInfo service in el.Value)
                 dStatusLogReport.Add(service, new BoolDictionary());

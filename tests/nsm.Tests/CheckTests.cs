@@ -56,7 +56,7 @@ public class CheckTests
 			ServiceAuditor auditor = new ServiceAuditor(TestFolders.Profile(25, "pc1", "pc2.invalid"));
 			auditor.RunChecks();
 
-			List<string> found = auditor.GetServiceBatches()["pc1"].ConvertAll(s => s.ServiceName);
+			List<string> found = auditor.GetStoppedServices()["pc1"].ConvertAll(s => s.ServiceName);
 			Assert.Equal(new[] { "Stopped1", "Boot1", "System1" }, found.ToArray());
 			NameValuePair error = Assert.Single(auditor.GetErrors());
 			Assert.Equal("pc2.invalid", error.Name);
@@ -77,15 +77,15 @@ public class CheckTests
 			}
 			ServiceAuditor auditor = new ServiceAuditor(TestFolders.Profile(25, computers));
 			auditor.RunChecks();
-			Assert.Equal(10, auditor.GetServiceBatches().Count);
-			Assert.Equal(new[] { "host11", "host12" }, auditor.DeferredServers.ToArray());
-			Assert.Contains("host11<br>host12<br>", SupportInfoBuilder.BuildServerList(auditor.DeferredServers));
+			Assert.Equal(10, auditor.GetStoppedServices().Count);
+			Assert.Equal(new[] { "host11", "host12" }, auditor.UncheckedServers.ToArray());
+			Assert.Contains("host11<br>host12<br>", SupportInfoBuilder.BuildServerList(auditor.UncheckedServers));
 
 			AppStartup.IsFullVersion = true;
 			auditor = new ServiceAuditor(TestFolders.Profile(25, computers));
 			auditor.RunChecks();
-			Assert.Equal(12, auditor.GetServiceBatches().Count);
-			Assert.Empty(auditor.DeferredServers);
+			Assert.Equal(12, auditor.GetStoppedServices().Count);
+			Assert.Empty(auditor.UncheckedServers);
 		}
 	}
 
@@ -98,19 +98,19 @@ public class CheckTests
 			folders.Table("pc1", "Spooler|Print Spooler|Auto|Stopped", "Dhcp|DHCP Client|Auto|Running");
 			folders.Table("pc2", "Fax|Fax|Manual|Stopped");
 			ServiceAuditor first = Audit(task);
-			Assert.True(first.HasMissingEntries(AppStartup.LoadStoppedServices()));
+			Assert.True(first.HasNewStoppedServices(AppStartup.LoadStoppedServices()));
 			AppStartup.SaveUnreachableComputers(first.GetErrors());
-			AppStartup.SaveStoppedServices(first.GetServiceBatches());
+			AppStartup.SaveStoppedServices(first.GetStoppedServices());
 
 			ServiceAuditor same = Audit(task);
-			Assert.False(same.HasMissingEntries(AppStartup.LoadStoppedServices()));
-			Assert.False(same.HasUnlistedErrors(AppStartup.LoadUnreachableComputers()));
+			Assert.False(same.HasNewStoppedServices(AppStartup.LoadStoppedServices()));
+			Assert.False(same.HasNewUnreachableComputers(AppStartup.LoadUnreachableComputers()));
 
 			folders.Table("pc1", "Spooler|Print Spooler|Auto|Stopped", "Dhcp|DHCP Client|Auto|Stopped");
 			File.Delete(Path.Combine(folders.Tables, "pc2.txt"));
 			ServiceAuditor worse = Audit(task);
-			Assert.True(worse.HasMissingEntries(AppStartup.LoadStoppedServices()));
-			Assert.True(worse.HasUnlistedErrors(AppStartup.LoadUnreachableComputers()));
+			Assert.True(worse.HasNewStoppedServices(AppStartup.LoadStoppedServices()));
+			Assert.True(worse.HasNewUnreachableComputers(AppStartup.LoadUnreachableComputers()));
 			AppStartup.SaveUnreachableComputers(worse.GetErrors());
 			Assert.Equal(new[] { "pc2" }, AppStartup.LoadUnreachableComputers().ToArray());
 		}

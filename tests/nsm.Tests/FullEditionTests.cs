@@ -65,8 +65,8 @@ public class FullEditionTests
 			task.bUseOmitServices = true;
 			ServiceAuditor auditor = new ServiceAuditor(task);
 			auditor.RunChecks();
-			Assert.Equal(new[] { "pc1" }, new List<string>(auditor.GetServiceBatches().Keys).ToArray());
-			Assert.Equal("Dhcp", Assert.Single(auditor.GetServiceBatches()["pc1"]).ServiceName);
+			Assert.Equal(new[] { "pc1" }, new List<string>(auditor.GetStoppedServices().Keys).ToArray());
+			Assert.Equal("Dhcp", Assert.Single(auditor.GetStoppedServices()["pc1"]).ServiceName);
 
 			// A state that sorts before the local entry is no local entry; the local entry, chosen or typed over, lists this
 			// computer's services, also through Get State List, and they stay when the focus moves on to pick one.
@@ -103,7 +103,7 @@ public class FullEditionTests
 			task.bUseIncludeServices = true;
 			ServiceAuditor auditor = new ServiceAuditor(task);
 			auditor.RunChecks();
-			Assert.Equal("Fax", Assert.Single(auditor.GetServiceBatches()["pc1"]).ServiceName);
+			Assert.Equal("Fax", Assert.Single(auditor.GetStoppedServices()["pc1"]).ServiceName);
 		}
 	}
 
@@ -146,7 +146,7 @@ public class FullEditionTests
 			Assert.Equal(new[] { "The service was started." }, Actions(auditor, "Spooler").ToArray());
 			Assert.Contains("disabled", Assert.Single(Actions(auditor, "Fax")));
 			Assert.Contains("Spooler|Print Spooler|Auto|Running", File.ReadAllLines(Path.Combine(folders.Tables, "pc1.txt")));
-			Assert.Equal("Fax", Assert.Single(auditor.GetServiceBatches()["pc1"]).ServiceName);
+			Assert.Equal("Fax", Assert.Single(auditor.GetStoppedServices()["pc1"]).ServiceName);
 		}
 	}
 

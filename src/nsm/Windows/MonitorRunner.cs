@@ -20,7 +20,7 @@ internal sealed class MonitorRunner
     {
         System.Diagnostics.Trace.TraceInformation(StringResources.Lookup(1478149087));
         CEventLog.GetInstance().LogEvent(StringResources.Lookup(1478149059), Resources2.GetResourceText054());
-        if (!ShouldSkip(args))
+        if (!ParseArguments(args))
         {
             System.Diagnostics.Trace.TraceError(Resources2.GetResourceText023());
             CEventLog.GetInstance().LogEvent(StringResources.Lookup(1478148612), Resources2.GetResourceText023());
@@ -39,22 +39,19 @@ internal sealed class MonitorRunner
                                                        + ex.Message + StringResources.Lookup(1478148732) + ex.StackTrace);
             }
             if (AppStartup.IsFullVersion && taskInfo.bUseOmitServices) auditor.PruneServices(AppStartup.ExcludedServices);
-            bool hasUnlistedErrors;
-            hasUnlistedErrors = auditor.HasUnlistedErrors(AppStartup.UnreachableComputers);
-            bool hasMissingEntries;
-            hasMissingEntries = auditor.HasMissingEntries(AppStartup.StoppedServices);
-            bool bIsCheckDue;
-            bIsCheckDue = AppStartup.IsCheckDue() && (auditor.GetServiceBatches().Count > 0 ||
+            bool hasNewUnreachableComputers = auditor.HasNewUnreachableComputers(AppStartup.UnreachableComputers);
+            bool hasNewStoppedServices = auditor.HasNewStoppedServices(AppStartup.StoppedServices);
+            bool bIsCheckDue = AppStartup.IsCheckDue() && (auditor.GetStoppedServices().Count > 0 ||
                 auditor.GetErrors().Count > 0);
             System.Diagnostics.Trace.TraceInformation
-                    (StringResources.Lookup(1478148717), hasUnlistedErrors || hasMissingEntries);
+                    (StringResources.Lookup(1478148717), hasNewUnreachableComputers || hasNewStoppedServices);
             System.Diagnostics.Trace.TraceInformation
                             (StringResources.Lookup(1478148682), bIsCheckDue);
-            if (hasUnlistedErrors || hasMissingEntries || bIsCheckDue)
+            if (hasNewUnreachableComputers || hasNewStoppedServices || bIsCheckDue)
             {
                 auditor.ApplyRemediation();
                 if ((taskInfo.bSendReport && !(auditor.GetPendingWork() && auditor.GetResults().Count <= 0))
-                    || hasUnlistedErrors)
+                    || hasNewUnreachableComputers)
                 {
                     System.Diagnostics.Trace.TraceInformation
                                         (StringResources.Lookup(1478148655));
@@ -66,7 +63,7 @@ internal sealed class MonitorRunner
                 }
             }
             AppStartup.SaveUnreachableComputers(auditor.GetErrors());
-            AppStartup.SaveStoppedServices(auditor.GetServiceBatches());
+            AppStartup.SaveStoppedServices(auditor.GetStoppedServices());
 
             if (!string.IsNullOrEmpty(CTaskInfo.strError))
             {
@@ -90,7 +87,7 @@ internal sealed class MonitorRunner
             stringBuilder.Append(SupportInfoBuilder.FormatHeading(Resources2.GetResourceText076()));
             stringBuilder.Append(SupportInfoBuilder.GetLicenseStatus());
             stringBuilder.Append(SupportInfoBuilder.GetUpdateInfo());
-            stringBuilder.Append(SupportInfoBuilder.BuildServerList(auditor.DeferredServers));
+            stringBuilder.Append(SupportInfoBuilder.BuildServerList(auditor.UncheckedServers));
             stringBuilder.Append(SupportInfoBuilder.GetEditionLabel(!string.IsNullOrEmpty(CTaskInfo.strError),
                 auditor.GetErrors().Count > 0));
             if (auditor.GetResults().Count > 0)
@@ -136,7 +133,7 @@ internal sealed class MonitorRunner
         return mailer.SendMail();
     }
 
-    protected bool ShouldSkip(string[] args)
+    protected bool ParseArguments(string[] args)
     {
         return ProfileArguments.ParseArguments(args, ref taskInfo);
     }
@@ -144,7 +141,7 @@ internal sealed class MonitorRunner
     public void SendFailureNotice(string[] args)
     {
         CEventLog.GetInstance().LogEvent(StringResources.Lookup(1478149059), Resources2.GetResourceText054());
-        if (ShouldSkip(args))
+        if (ParseArguments(args))
         {
             string body = SupportInfoBuilder.FormatHeading(Resources2.GetResourceText079());
             body = body + Resources2.GetResourceText042() + StringResources.Lookup(1478149126);
