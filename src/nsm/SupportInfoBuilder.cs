@@ -5,52 +5,52 @@ internal static class SupportInfoBuilder
 {
     static string BuildTableHeader(bool showDetails)
     {
-        System.Text.StringBuilder decStr = new System.Text.StringBuilder();
+        System.Text.StringBuilder text = new System.Text.StringBuilder();
 
-        decStr.Append(StringResources.Lookup(1478151549));
-        decStr.Append(StringResources.Lookup(1478151481));
-        decStr.Append(StringResources.Lookup(1478151431));
+        text.Append(StringResources.Lookup(1478151549));
+        text.Append(StringResources.Lookup(1478151481));
+        text.Append(StringResources.Lookup(1478151431));
 
         if (showDetails)
-            decStr.Append(StringResources.Lookup(1478151628));
+            text.Append(StringResources.Lookup(1478151628));
 
-        decStr.Append(StringResources.Lookup(1478151583));
+        text.Append(StringResources.Lookup(1478151583));
 
-        return decStr.ToString();
+        return text.ToString();
     }
 
-    static string BuildServiceRow(ServiceInfo service, BoolDictionary states, int decCount, bool showDetails)
+    static string BuildServiceRow(ServiceInfo service, BoolDictionary actions, int rowIndex, bool showDetails)
     {
-        System.Text.StringBuilder decStr = new System.Text.StringBuilder();
+        System.Text.StringBuilder text = new System.Text.StringBuilder();
 
-        string decColor = decCount % 2 == 0
+        string color = rowIndex % 2 == 0
             ? StringResources.Lookup(1478151557)
             : StringResources.Lookup(1478151571);
 
-        decStr.Append(StringResources.Lookup(1478151295));
-        decStr.Append(string.Format(StringResources.Lookup(1478151280), decColor, service.ComputerName));
-        decStr.Append(string.Format(StringResources.Lookup(1478151280), decColor, service.ServiceName));
+        text.Append(StringResources.Lookup(1478151295));
+        text.Append(string.Format(StringResources.Lookup(1478151280), color, service.ComputerName));
+        text.Append(string.Format(StringResources.Lookup(1478151280), color, service.ServiceName));
 
         if (showDetails)
         {
-            decStr.Append(string.Format(StringResources.Lookup(1478151240), decColor));
+            text.Append(string.Format(StringResources.Lookup(1478151240), color));
 
-            foreach (KeyValuePair<string, bool> pair in states)
+            foreach (KeyValuePair<string, bool> pair in actions)
             {
-                string decRow = pair.Key;
+                string action = pair.Key;
 
                 if (!pair.Value)
-                    decRow = StringResources.Lookup(1478151208) + decRow + StringResources.Lookup(1478151185);
+                    action = StringResources.Lookup(1478151208) + action + StringResources.Lookup(1478151185);
 
-                decStr.Append(decRow + StringResources.Lookup(1478151175));
+                text.Append(action + StringResources.Lookup(1478151175));
             }
 
-            decStr.Append(StringResources.Lookup(1478151419));
+            text.Append(StringResources.Lookup(1478151419));
         }
 
-        decStr.Append(StringResources.Lookup(1478151583));
+        text.Append(StringResources.Lookup(1478151583));
 
-        return decStr.ToString();
+        return text.ToString();
     }
 
     static string GetTableFooter()
@@ -58,61 +58,60 @@ internal static class SupportInfoBuilder
         return StringResources.Lookup(1478151407);
     }
 
-    static string GetDomainSession()
+    static string GetFullComputerName()
     {
-        System.Text.StringBuilder decStr = new System.Text.StringBuilder(System.Environment.MachineName);
+        System.Text.StringBuilder text = new System.Text.StringBuilder(System.Environment.MachineName);
 
         try 
         {
-            string decCS = System.Environment.GetEnvironmentVariable("userdomain");
-            bool decEmptyString = !string.IsNullOrEmpty(decCS);
+            string userDomain = System.Environment.GetEnvironmentVariable("userdomain");
             
-            if (decEmptyString)
-                decStr.Append("." + decCS);
+            if (!string.IsNullOrEmpty(userDomain))
+                text.Append("." + userDomain);
             else 
-                decStr.Append("." + System.Environment.UserDomainName);
+                text.Append("." + System.Environment.UserDomainName);
         }
         catch
         {
         }
-        return decStr.ToString().ToLower();
+        return text.ToString().ToLower();
     }
 
-    public static string GetEditionLabel(bool incCallHome, bool isEarlyAccess)
+    public static string GetCheckOutcome(bool checkFailed, bool hasUnreachableComputers)
     {
-        System.Text.StringBuilder decStr = new System.Text.StringBuilder();
+        System.Text.StringBuilder text = new System.Text.StringBuilder();
 
-        if (!(incCallHome || isEarlyAccess))
-            decStr.Append(Resources2.GetResourceText070() + Environment.NewLine);
-        else if (isEarlyAccess)
-            decStr.Append(Resources2.GetResourceText073() + Environment.NewLine);
+        if (!(checkFailed || hasUnreachableComputers))
+            text.Append(Resources2.GetResourceText070() + Environment.NewLine);
+        else if (hasUnreachableComputers)
+            text.Append(Resources2.GetResourceText073() + Environment.NewLine);
         else
-            decStr.Append(Resources2.GetResourceText075() + Environment.NewLine);
+            text.Append(Resources2.GetResourceText075() + Environment.NewLine);
 
-        return decStr.ToString();
+        return text.ToString();
     }
 
     public static string GetUpdateInfo()
     {
-        string decStr = string.Empty;
+        string text = string.Empty;
 
         if (NetWrixLib.Updater.IsUpdateOn(NetWrixLib.About.productCode))
         {
-            decStr = NetWrixLib.Updater.GenerateUpdateInfo(
+            text = NetWrixLib.Updater.GenerateUpdateInfo(
                 NetWrixLib.About.title,
                 NetWrixLib.About.productCode,
                 NetWrixLib.About.version,
                 StringResources.Lookup(1478157080));
 
-            if (!string.IsNullOrEmpty(decStr))
+            if (!string.IsNullOrEmpty(text))
             {
-                if (decStr.EndsWith("<br>"))
-                    decStr = decStr.Remove(decStr.Length - 4, 4);
+                if (text.EndsWith("<br>"))
+                    text = text.Remove(text.Length - 4, 4);
 
-                decStr += Environment.NewLine;
+                text += Environment.NewLine;
             }
         }
-        return decStr;
+        return text;
     }
 
     public static string GetLicenseStatus()
@@ -139,64 +138,64 @@ internal static class SupportInfoBuilder
         return decStr.ToString();
     }
 
-    public static string BuildServerList(List<string> decList)
+    public static string BuildServerList(List<string> computers)
     {
-        System.Text.StringBuilder decStr = new System.Text.StringBuilder();
+        System.Text.StringBuilder text = new System.Text.StringBuilder();
 
-        if (decList.Count > 0)
+        if (computers.Count > 0)
         {
-            decStr.Append(StringResources.Lookup(1478151377));
-            decStr.Append(StringResources.Lookup(1478151358) + Resources2.GetResourceText112() + StringResources.Lookup(1478151344));
+            text.Append(StringResources.Lookup(1478151377));
+            text.Append(StringResources.Lookup(1478151358) + Resources2.GetResourceText112() + StringResources.Lookup(1478151344));
 
-            foreach (string decRow in decList)
-                decStr.Append(decRow + StringResources.Lookup(1478151175));
+            foreach (string computer in computers)
+                text.Append(computer + StringResources.Lookup(1478151175));
 
-            decStr.Append(StringResources.Lookup(1478151328));
+            text.Append(StringResources.Lookup(1478151328));
         }
-        return decStr.ToString();
+        return text.ToString();
     }
 
     public static string GetLicenseNotice()
     {
-        System.Text.StringBuilder decStr = new System.Text.StringBuilder();
+        System.Text.StringBuilder text = new System.Text.StringBuilder();
 
         if (!AppStartup.IsFullVersion)
-            decStr.Append(string.Format(Resources2.GetResourceText059()) + Environment.NewLine);
+            text.Append(string.Format(Resources2.GetResourceText059()) + Environment.NewLine);
         else
-            decStr.Append(string.Format(Resources2.GetResourceText060()) + Environment.NewLine);
+            text.Append(string.Format(Resources2.GetResourceText060()) + Environment.NewLine);
 
-        return decStr.ToString();
+        return text.ToString();
     }
 
     public static string BuildReport(Dictionary<ServiceInfo, BoolDictionary> services, bool showDetails)
     {
-        System.Text.StringBuilder decStr = new System.Text.StringBuilder();
+        System.Text.StringBuilder text = new System.Text.StringBuilder();
 
-        decStr.Append(BuildTableHeader(showDetails));
+        text.Append(BuildTableHeader(showDetails));
 
-        int decCount = 0;
+        int rowIndex = 0;
 
         foreach (KeyValuePair<ServiceInfo, BoolDictionary> pair in services)
         {
-            decStr.Append(BuildServiceRow(pair.Key, pair.Value, decCount, showDetails));
-            decCount++;
+            text.Append(BuildServiceRow(pair.Key, pair.Value, rowIndex, showDetails));
+            rowIndex++;
         }
 
-        decStr.Append(GetTableFooter());
-        decStr.Append(StringResources.Lookup(1478151175));
+        text.Append(GetTableFooter());
+        text.Append(StringResources.Lookup(1478151175));
 
-        return decStr.ToString();
+        return text.ToString();
     }
 
     public static string GetMachineSummary()
     {
-        System.Text.StringBuilder decStr = new System.Text.StringBuilder();
+        System.Text.StringBuilder text = new System.Text.StringBuilder();
 
-        decStr.Append(Resources2.GetResourceText058() + StringResources.Lookup(1478151175));
-        decStr.Append(StringResources.Lookup(1478151309));
-        decStr.Append(GetDomainSession() + Environment.NewLine);
+        text.Append(Resources2.GetResourceText058() + StringResources.Lookup(1478151175));
+        text.Append(StringResources.Lookup(1478151309));
+        text.Append(GetFullComputerName() + Environment.NewLine);
 
-        return decStr.ToString();
+        return text.ToString();
     }
 
     public static string GetProductTitle()

@@ -88,7 +88,7 @@ internal sealed class MonitorRunner
             stringBuilder.Append(SupportInfoBuilder.GetLicenseStatus());
             stringBuilder.Append(SupportInfoBuilder.GetUpdateInfo());
             stringBuilder.Append(SupportInfoBuilder.BuildServerList(auditor.UncheckedServers));
-            stringBuilder.Append(SupportInfoBuilder.GetEditionLabel(!string.IsNullOrEmpty(CTaskInfo.strError),
+            stringBuilder.Append(SupportInfoBuilder.GetCheckOutcome(!string.IsNullOrEmpty(CTaskInfo.strError),
                 auditor.GetErrors().Count > 0));
             if (auditor.GetResults().Count > 0)
             {
