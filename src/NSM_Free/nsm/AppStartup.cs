@@ -75,8 +75,8 @@ internal static class AppStartup
 		// Adding source name to all events
 		CEventLog.SetSourceId(StringResources.Lookup(1478156422));
 		
-		bool h = ThreadPool.SetMaxThreads(10, 10);
-		bool j = ThreadPool.SetMinThreads(5, 5);
+		ThreadPool.SetMaxThreads(10, 10);
+		ThreadPool.SetMinThreads(5, 5);
 
 		// ProgramData location
 		string commonAppData= Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
@@ -127,8 +127,7 @@ internal static class AppStartup
 			System.IO.Directory.CreateDirectory(GetDataFolder());
 			string[] fileHead = { StringResources.Lookup(1478157272), StringResources.Lookup(1478157242), StringResources.Lookup(1478157200) };
 
-			bool b = System.IO.File.Exists(Path.Combine(GetDataFolder(), StringResources.Lookup(1478156912)));
-			if (!b)
+			if (!System.IO.File.Exists(Path.Combine(GetDataFolder(), StringResources.Lookup(1478156912))))
 			{
 				System.IO.File.Create(Path.Combine(GetDataFolder(), StringResources.Lookup(1478156912))).Close();
 				System.IO.File.WriteAllLines(Path.Combine(GetDataFolder(), StringResources.Lookup(1478156912)), fileHead);
@@ -226,14 +225,14 @@ internal static class AppStartup
 		return false;
     }
 
-    static string GetValue(string s, string p, string num_default)
+    static string GetValue(string product, string name, string defaultValue)
     {
-        string th = null;
+        string value = null;
         try
         {
-            System.Diagnostics.Trace.TraceInformation("Getting [{0}]...", p);
-            using (RegistryKey key = Registry.LocalMachine.OpenSubKey(StringResources.Lookup(1478159702) + s, false))
-                th = key.GetValue(p).ToString();
+            System.Diagnostics.Trace.TraceInformation("Getting [{0}]...", name);
+            using (RegistryKey key = Registry.LocalMachine.OpenSubKey(StringResources.Lookup(1478159702) + product, false))
+                value = key.GetValue(name).ToString();
         }
         catch (Exception ex)
         {
@@ -241,28 +240,28 @@ internal static class AppStartup
             System.Diagnostics.Trace.TraceWarning("SoftwareNetwrixNsm: " + ex.Message);
 			try
 			{
-				using (RegistryKey key = Registry.LocalMachine.OpenSubKey(StringResources.Lookup(1478159621) + s, false))
-					th = key.GetValue(p).ToString();
+				using (RegistryKey key = Registry.LocalMachine.OpenSubKey(StringResources.Lookup(1478159621) + product, false))
+					value = key.GetValue(name).ToString();
 			}
 			catch (Exception ey)
 			{
 
 				System.Diagnostics.Trace.TraceError("SoftwareNetwrixNsmWOW6432Node: " + ey.Message);
-                System.Diagnostics.Trace.TraceError("Set default value for [{0}]...", num_default);
-                th = num_default;
+                System.Diagnostics.Trace.TraceError("Set default value for [{0}]...", defaultValue);
+                value = defaultValue;
 			}
         }
-        return th;
+        return value;
     }
 
-    static void SetValue(string r, string p, string num_default)
+    static void SetValue(string product, string name, string value)
     {
         try
         {
-            System.Diagnostics.Trace.TraceInformation("Setting [{0}]...",p);
-			using (RegistryKey key = Registry.LocalMachine.OpenSubKey(StringResources.Lookup(1478159702) + r, true))
+            System.Diagnostics.Trace.TraceInformation("Setting [{0}]...",name);
+			using (RegistryKey key = Registry.LocalMachine.OpenSubKey(StringResources.Lookup(1478159702) + product, true))
             if (key !=null)
-                key.SetValue(p, num_default);
+                key.SetValue(name, value);
         }
         catch (Exception ex)
         {
@@ -273,35 +272,34 @@ internal static class AppStartup
 
     internal static bool IsCheckDue()
     {
-        DateTime db = DateTime.Now;
+        DateTime now = DateTime.Now;
 
         string value = GetValue(StringResources.Lookup(1478157080), StringResources.Lookup(1478159409), string.Empty);
         string maxValue = GetValue(StringResources.Lookup(1478157080), StringResources.Lookup(1478159386), string.Empty);
         System.Diagnostics.Trace.TraceInformation(StringResources.Lookup(1478159613), value);
 
-        DateTime that;
-        bool retDateTime = DateTime.TryParse(value ,out that);
+        DateTime lastReport;
+        bool parsed = DateTime.TryParse(value ,out lastReport);
 
-        if (!retDateTime)
+        if (!parsed)
         {
-            that = db;
-            SetValue(StringResources.Lookup(1478157080), StringResources.Lookup(1478159409), db.ToString());
+            lastReport = now;
+            SetValue(StringResources.Lookup(1478157080), StringResources.Lookup(1478159409), now.ToString());
             System.Diagnostics.Trace.TraceWarning(StringResources.Lookup(1478159576), value);
         }
 
-        int reply;
-        retDateTime = int.TryParse(maxValue, out reply);
+        int intervalMinutes;
+        parsed = int.TryParse(maxValue, out intervalMinutes);
 
-        if (!retDateTime)
+        if (!parsed)
         {
             SetValue(StringResources.Lookup(1478157080), StringResources.Lookup(1478159386), StringResources.Lookup(1478159525));
-            reply = 720;
+            intervalMinutes = 720;
         }
 
-        TimeSpan replyCompare = new TimeSpan(0, reply, 0);
+        TimeSpan interval = new TimeSpan(0, intervalMinutes, 0);
 
-        bool time = db.Ticks - that.Ticks >= replyCompare.Ticks;
-        return time;
+        return now.Ticks - lastReport.Ticks >= interval.Ticks;
     }
 
     internal static void RecordCheckTime()
