@@ -228,19 +228,11 @@ internal sealed class ProfileArguments
 
         string strTaskConfigFileName = Path.Combine(strConfigFilePath, tf.profilename + StringResources.Lookup(1478148523));
 
-        string frmt = StringResources.Lookup(1478152033);
+        strTaskConfigFileName = string.Format(StringResources.Lookup(1478152033), strTaskConfigFileName);
 
-        string csFile = strTaskConfigFileName;
+        CTaskInfo.SaveToProfile(strConfigFilePath, tf);
 
-        strTaskConfigFileName = string.Format(frmt, csFile);
-
-        string param = AppStartup.GetDataFolder();
-
-        CTaskInfo.SaveToProfile(param, tf);
-
-        string ret = strTaskConfigFileName;
-
-        return ret;
+        return strTaskConfigFileName;
     }
 
 }
@@ -281,7 +273,7 @@ internal static class ProfileFile
  public sealed class NumericTextBox : System.Windows.Forms.TextBox
     {
         private int maxValue = int.MaxValue;
-        private int minVaue = 0;
+        private int minValue = 0;
 
         private string oldValue = string.Empty;
 
@@ -304,12 +296,12 @@ internal static class ProfileFile
 
         public int GetMinimum()
         {
-            return minVaue;
+            return minValue;
         }
 
         public void SetMinimum(int value)
         {
-            minVaue = value;
+            minValue = value;
         }
 
 
@@ -319,7 +311,7 @@ internal static class ProfileFile
             base.OnKeyPress(e);
 
           
-            if (!(Char.IsDigit(e.KeyChar) || Char.IsControl(e.KeyChar) || ((e.KeyChar == '-') && minVaue < 0)))
+            if (!(Char.IsDigit(e.KeyChar) || Char.IsControl(e.KeyChar) || ((e.KeyChar == '-') && minValue < 0)))
             {
                 e.Handled = true;
             }
@@ -349,7 +341,7 @@ internal static class ProfileFile
 
 
        if (empty || val <= maxValue)
-        if (empty || val >= minVaue)
+        if (empty || val >= minValue)
             {
                 if (this.Text == null ||
                     this.Text.Length == 0)
@@ -379,7 +371,7 @@ internal static class ProfileFile
             }
             else
             {
-                this.Text = minVaue.ToString();
+                this.Text = minValue.ToString();
                 this.SelectAll();
             }
         else
@@ -407,14 +399,14 @@ public sealed class NameValuePair
     public string Value;
     public string Name;
 
-    public NameValuePair(string s, string s1)
+    public NameValuePair(string name, string value)
     {
 
-        Value = s1;
+        Value = value;
 
-        string[] tmp_strings = s.Split(new char[]{','});
+        string[] parts = name.Split(new char[]{','});
 
-        if (tmp_strings.Length > 0) Name = tmp_strings[0]; else Name = s;
+        if (parts.Length > 0) Name = parts[0]; else Name = name;
     }
 
 
