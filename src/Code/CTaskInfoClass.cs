@@ -130,17 +130,17 @@ namespace ServicesMonitor
         public bool CheckAutoServices;
         public List<string> Services;
 
-        public ServerSettings(string sn, bool autoservices, List<string> services)
+        public ServerSettings(string serverName, bool autoservices, List<string> services)
         {
             try
             {
-                this.ServerName = sn.Split(',')[0];
+                this.ServerName = serverName.Split(',')[0];
             }
             catch (Exception e)
             {
                 Trace.TraceError(e.Message);
                 
-                this.ServerName = sn;
+                this.ServerName = serverName;
             }
 
             this.CheckAutoServices = autoservices;

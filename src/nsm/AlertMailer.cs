@@ -11,7 +11,7 @@ public sealed class AlertMailer
 
 	#region Private data
 	// Private fields
-	private string file_name = string.Empty;
+	private string attachmentPath = string.Empty;
 	private string mailText;
 	private string strSubjectPrefix;
 	private string strSubjectSuffix = string.Empty;
@@ -33,13 +33,13 @@ public sealed class AlertMailer
 	public string GetAttachmentPath()
 	{
 
-		return file_name;
+		return attachmentPath;
 	}
 
 	public void SetAttachmentPath(string value)
 	{
 
-		file_name = value;
+		attachmentPath = value;
 	}
 
 	public string GetSubjectSuffix()

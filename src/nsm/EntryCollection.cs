@@ -8,11 +8,8 @@ public sealed class EntryCollection : List<ServiceInfo>
     {
     }
 
-    public ServiceInfo FindByName(string strName)
+    public ServiceInfo FindByName(string serviceName)
     {
-
-     ServiceInfo ct =   Find(delegate(ServiceInfo info) { return info.ServiceName.Equals(strName, StringComparison.InvariantCultureIgnoreCase); });
-
-    return ct;
+        return Find(delegate(ServiceInfo info) { return info.ServiceName.Equals(serviceName, StringComparison.InvariantCultureIgnoreCase); });
     }
 }
