@@ -24,44 +24,41 @@ public sealed class SelectionDialog: Form
     private ColumnHeader Account;
     private ArrayList arrListTarget;
     public ArrayList result;
-    private string[] excludedObjects;
+    private string[] computers;
     // ReSharper disable once TooManyArguments
     public
-        SelectionDialog(string[] excludedHosts, ArrayList listAgentInfo)
-        : this(excludedHosts, listAgentInfo, string.Empty, string.Empty)
+        SelectionDialog(string[] computers, ArrayList entries)
+        : this(computers, entries, string.Empty, string.Empty)
     {
 
     }
     private System.ComponentModel.IContainer components;
 
-    public SelectionDialog(string[] excludedHosts, ArrayList listAgentInfo, string strTitle, string strTarget)
+    public SelectionDialog(string[] computers, ArrayList entries, string strTitle, string prompt)
     {
         InitializeComponent();
 
-        arrListTarget = listAgentInfo;
+        arrListTarget = entries;
         result = arrListTarget;
-        excludedObjects = excludedHosts;
+        this.computers = computers;
         Text = strTitle;
-        labelTarget.Text = strTarget;
+        labelTarget.Text = prompt;
 
-        foreach (string strAgent in arrListTarget)
+        foreach (string entry in arrListTarget)
         {
-            if (!string.IsNullOrEmpty(strAgent.ToString()))
+            if (!string.IsNullOrEmpty(entry))
             {
-                string[] items;
-                items = strAgent.Split(StringResources.Lookup(1478160017).ToCharArray(), 2,
+                string[] items = entry.Split(StringResources.Lookup(1478160017).ToCharArray(), 2,
                             StringSplitOptions.RemoveEmptyEntries);
-                string strTargetAccount;
-                string strTargetHost;
-                strTargetHost = (items[0] == StringResources.Lookup(1478157469)) ?
+                string computer = (items[0] == StringResources.Lookup(1478157469)) ?
                     StringResources.Lookup(1478148213) : items[0];
-                strTargetAccount = items[1];
+                string service = items[1];
                 listViewAgentList.Items.Add(
-                        strAgent,
-                        strTargetHost,
+                        entry,
+                        computer,
                         -1);
 
-                listViewAgentList.Items[strAgent].SubItems.Add(strTargetAccount);
+                listViewAgentList.Items[entry].SubItems.Add(service);
             }
         }
     }
@@ -200,15 +197,13 @@ public sealed class SelectionDialog: Form
     {
         try
         {
-            string strNextForm;
-            strNextForm = (Text == Resources2.GetResourceText085()) ?
+            string prompt = (Text == Resources2.GetResourceText085()) ?
                 Resources2.GetResourceText003() : Resources2.GetResourceText002();
 
-            var frmFind = new ServiceSelectionForm(excludedObjects,
+            var frmFind = new ServiceSelectionForm(computers,
                                                      listViewAgentList,
-                                                     strNextForm);
-            DialogResult drTarget;
-            drTarget = frmFind.ShowDialog(this);
+                                                     prompt);
+            frmFind.ShowDialog(this);
             frmFind.Dispose();
         }
         catch (System.Exception exceptionInfo)

@@ -205,16 +205,16 @@ public sealed class ServiceSelectionForm : System.Windows.Forms.Form
 	#endregion
 
 	#region Constructors
-	public ServiceSelectionForm(string[] arrStates, ListView lvLocalState, string ServiceName)
-		: this(arrStates, lvLocalState, ServiceName, string.Empty, string.Empty, string.Empty)
+	public ServiceSelectionForm(string[] arrStates, ListView lvLocalState, string prompt)
+		: this(arrStates, lvLocalState, prompt, string.Empty, string.Empty, string.Empty)
 	{
 	}
 
-	public ServiceSelectionForm(string[] arrStates, ListView lvLocalState, string ServiceName, string strlblLocalServicee, string strlbl3e, string strThise) 
+	public ServiceSelectionForm(string[] arrStates, ListView lvLocalState, string prompt, string stateLabelText, string serviceLabelText, string title) 
 	{
 		InitializeComponent();
 		lbService = lvLocalState;
-		this.lblLocalService.Text = ServiceName;
+		this.lblLocalService.Text = prompt;
 		if (arrStates != null)
 		{
 			foreach (string state in arrStates)
@@ -222,9 +222,9 @@ public sealed class ServiceSelectionForm : System.Windows.Forms.Form
 				cbStates.Items.Add(state);
 			}
 		}
-		if (!string.IsNullOrEmpty(strlblLocalServicee)) this.label1.Text = strlblLocalServicee;
-		if (!string.IsNullOrEmpty(strlbl3e)) this.label3.Text = strlbl3e;
-		if (!string.IsNullOrEmpty(strThise)) this.Text = strThise;
+		if (!string.IsNullOrEmpty(stateLabelText)) this.label1.Text = stateLabelText;
+		if (!string.IsNullOrEmpty(serviceLabelText)) this.label3.Text = serviceLabelText;
+		if (!string.IsNullOrEmpty(title)) this.Text = title;
 	}
 	#endregion
 
@@ -250,7 +250,6 @@ public sealed class ServiceSelectionForm : System.Windows.Forms.Form
 	{
 		try
 		{
-			Cursor c = Cursor.Current;
 			Cursor.Current = Cursors.WaitCursor;
 			this.btnLMTGetValue.Enabled = false;
 			ServiceController[] services;
@@ -298,43 +297,42 @@ public sealed class ServiceSelectionForm : System.Windows.Forms.Form
 		}
 	}
 
-	public void HandleAutoComplete(ComboBox senderB, KeyPressEventArgs e, bool noRepeat)
+	public void HandleAutoComplete(ComboBox comboBox, KeyPressEventArgs e, bool noRepeat)
 	{
-		string username = String.Empty;
+		string typed = String.Empty;
 
 		if (e.KeyChar == (Char)8)
 		{
-			if (senderB.SelectionStart > 1)
+			if (comboBox.SelectionStart > 1)
 			{
-				if (senderB.SelectionLength == 0)
-					username = senderB.Text.Substring(0, senderB.Text.Length - 1);
+				if (comboBox.SelectionLength == 0)
+					typed = comboBox.Text.Substring(0, comboBox.Text.Length - 1);
 				else
-					username = senderB.Text.Substring(0, senderB.SelectionStart - 1);
+					typed = comboBox.Text.Substring(0, comboBox.SelectionStart - 1);
 			}
 			else
 			{
-				senderB.Text = String.Empty;
+				comboBox.Text = String.Empty;
 				return;
 			}
 		}
 		else
 		{
-			if (senderB.SelectionLength == 0)
-				username = senderB.Text + e.KeyChar;
+			if (comboBox.SelectionLength == 0)
+				typed = comboBox.Text + e.KeyChar;
 			else
-				username = senderB.Text.Substring(0, senderB.SelectionStart) + e.KeyChar;
+				typed = comboBox.Text.Substring(0, comboBox.SelectionStart) + e.KeyChar;
 		}
 
 
-		int index = -1;
-		index = senderB.FindString(username);
+		int index = comboBox.FindString(typed);
 
 		if (index != -1)
 		{
-			senderB.SelectedText = "";
-			senderB.SelectedIndex = index;
-			senderB.SelectionStart = username.Length;
-			senderB.SelectionLength = senderB.Text.Length;
+			comboBox.SelectedText = "";
+			comboBox.SelectedIndex = index;
+			comboBox.SelectionStart = typed.Length;
+			comboBox.SelectionLength = comboBox.Text.Length;
 
 			e.Handled = true;
 		}
