@@ -135,7 +135,7 @@ public sealed class SchedulerSettingsForm : Form {
 		cellEditor.Multiline = true;
 
 		
-		titleLabel.Text = Resources2.GetResourceText078().ToString();
+		titleLabel.Text = Resources2.GetResourceText078();
 
 
 
@@ -865,7 +865,7 @@ public sealed class SchedulerSettingsForm : Form {
 		if (!verify() && scheduleCheckBox.Checked)
 			return;
 
-		if (!showModifyServiceDlg())
+		if (!saveSettings())
 			return;
 
 		if (sendMailCheckBox.Checked)
@@ -877,7 +877,7 @@ public sealed class SchedulerSettingsForm : Form {
 
 	}
 	
-	bool showModifyServiceDlg()
+	bool saveSettings()
 	{
 			taskInfo.bTaskScheduled = scheduleCheckBox.Checked ;
 			taskInfo.ServerList.Clear();
@@ -903,12 +903,10 @@ public sealed class SchedulerSettingsForm : Form {
 			taskInfo.bRebootComp = rebootCheckBox.Checked && AppStartup.IsFullVersion;
 			taskInfo.bStartService = startServiceCheckBox.Checked && AppStartup.IsFullVersion;
 
-			bool b = showMasterSettingsDlg();
-
-			return b;
+			return saveScheduledTask();
     }
 	
-	bool showMasterSettingsDlg()
+	bool saveScheduledTask()
 	{
 		CredentialForm c = new CredentialForm (Resources2.GetResourceText006(), Resources2.GetResourceText047());
 		
@@ -917,7 +915,6 @@ public sealed class SchedulerSettingsForm : Form {
 			DialogResult r = c.ShowDialog(this);
 			if (r == System.Windows.Forms.DialogResult.OK)
 			{
-				bool ok = true ;
 				string error = string.Empty;
 				AppStartup.SaveAllConfig ();
 				AppStartup.SaveUnreachableComputers (new List<NameValuePair>());
@@ -925,7 +922,7 @@ public sealed class SchedulerSettingsForm : Form {
 				for (int i = 0; i < this.taskInfo.ServerList.Count; ++i)
 					this.taskInfo.ServerList[i] = this.taskInfo.ServerList[i].ToLower ();
 
-				ok = CScheduledTaskMaster.SetScheduledTaskInfo (ProfileArguments.SaveProfile(taskInfo),  taskInfo.bTaskScheduled, c.ctrlUserName.Text, c.ctrlPasswd.Text,
+				bool ok = CScheduledTaskMaster.SetScheduledTaskInfo (ProfileArguments.SaveProfile(taskInfo),  taskInfo.bTaskScheduled, c.ctrlUserName.Text, c.ctrlPasswd.Text,
 				                                         DateTime.Now , 10 ,1430,ref error);
 				if (ok)
 				{
@@ -1044,7 +1041,7 @@ public sealed class SchedulerSettingsForm : Form {
 	}
 
 	void showMessage(string s) {
-		DialogResult d = MessageBox.Show(this, s, 
+		MessageBox.Show(this, s, 
 			Resources2.GetResourceText079(), 
 			MessageBoxButtons.OK, 
 			MessageBoxIcon.Hand
@@ -1100,7 +1097,6 @@ public sealed class SchedulerSettingsForm : Form {
 			return;
 		}
 
-		Cursor previous = Cursor.Current;
 		Cursor.Current = Cursors.WaitCursor;
 		VerifyMail.MailVerify(recipientsTextBox.Text, server, portTextBox.Text, user, "Service Configuration");
 	}
@@ -1193,7 +1189,7 @@ public sealed class SchedulerSettingsForm : Form {
 					{
 						domainListView.Items.Clear ();
 						string str = null;
-						for(int count  = 0 ; (str = s.ReadLine( )) != null ; ++count)
+						while ((str = s.ReadLine( )) != null)
 						{
 							if (domainListView.Items.Count >= 10 && !AppStartup.IsFullVersion)
 							{
