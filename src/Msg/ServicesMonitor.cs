@@ -462,7 +462,7 @@ public sealed class ServiceAuditor
 
     private EntryCollection StartWmiStoppedServices()
     {
-        EntryCollection lstFailedService = new EntryCollection();
+        EntryCollection lstStartedService = new EntryCollection();
         foreach (KeyValuePair<string, EntryCollection> allServers in dMonitoredService)
         {
             foreach (ServiceInfo el in allServers.Value)
@@ -470,7 +470,7 @@ public sealed class ServiceAuditor
                 string sMessage;
 
                 if (IsServiceStarted(allServers.Key, el, out sMessage))
-                    lstFailedService.Add(el);
+                    lstStartedService.Add(el);
                 else
                     if (string.IsNullOrEmpty(sMessage))
                     {
@@ -485,7 +485,7 @@ public sealed class ServiceAuditor
                     }
             }
         }
-        return lstFailedService;
+        return lstStartedService;
     }
 
     public void RebootComputers()
